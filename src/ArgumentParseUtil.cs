@@ -1,0 +1,58 @@
+using System;
+
+public class ArgumentParseUtil
+{
+    /// <summary>
+    /// Null or blank input returns the default; malformed text throws FormatException from
+    /// int.Parse.
+    /// </summary>
+    public static int ReadArgAsInt(string args, int defaultValue = 0){
+        if(args == null || args.Trim().Length == 0){
+            return defaultValue;
+        }
+        int value = int.Parse(args);
+        return value;
+    }
+
+    public static int[] ReadArgAsIntArray(string args, int[] defaultValue = null){
+        if(args == null || args.Trim().Length == 0){
+            return defaultValue;
+        }
+        // The parts are not trimmed and empty parts are not dropped, so "1,,2" throws. Parsing
+        // uses the current culture.
+        string[] values = args.Split(',');
+        int[] results = new int[values.Length];
+        for (int i = 0; i < values.Length; i++)
+        {
+            results[i] = int.Parse(values[i]);
+        }
+        return results;
+    }
+
+    public static float[] ReadArgAsFloatArray(string args, float[] defaultValue = null){
+        if(args == null || args.Trim().Length == 0){
+            return defaultValue;
+        }
+        string[] values = args.Split(',');
+        float[] results = new float[values.Length];
+        for (int i = 0; i < values.Length; i++)
+        {
+            // float.Parse is culture-sensitive, so decimal separators may differ between locales.
+            results[i] = float.Parse(values[i]);
+        }
+        return results;
+    }
+
+    public static bool ReadArgAsBool(string args, bool defaultValue = false){
+        if(args == null || args.Trim().Length == 0){
+            return defaultValue;
+        }
+        // Only "0" and "false" count as false, ignoring case; any other non-blank text is true.
+        args = args.Trim().ToLower();
+        if(args == "0" || args == "false"){
+            return false;
+        }
+        return true;
+    }
+    
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class GameSceneManager
+{
+    public const string SCENE_PATH_MAIN = "Assets/Scenes/Main.unity";
+    public const string SCENE_PATH_TEST = "Assets/Scenes/Test.unity";
+    /// <summary>
+    /// When the requested scene is already active, reuse the existing SceneController or create one
+    /// instead of reloading. Otherwise the scene is loaded by name and a new SceneController gets
+    /// T.
+    /// </summary>
+    public T LoadScene<T>(string scenePath ) where T : Component
+    {
+        Scene mainScene = SceneManager.GetActiveScene();
+        if(mainScene.path ==scenePath)
+        {
+            Debug.LogWarning("场景已经加载");
+            GameObject go1 = GameObject.Find("SceneController");
+            if(go1 ==null)
+            {
+                go1 = new GameObject("SceneController");
+                return go1.AddComponent(typeof(T)) as T;
+            }
+            // If the found SceneController has no T component, this returns null.
+            return go1.GetComponent(typeof(T)) as T;
+        }
+        Scene loadScene = SceneManager.GetSceneByPath(scenePath);
+        // GetSceneByPath only finds scenes that are already loaded, so the name here can be empty
+        // for a scene that has not been loaded yet.
+        SceneManager.LoadScene(loadScene.name);
+        // LoadScene takes effect at the end of the frame, so this object is created in the
+        // outgoing scene unless it is kept across the load.
+        GameObject go = new GameObject("SceneController");
+        return go.AddComponent(typeof(T)) as T;
+    }
+}
