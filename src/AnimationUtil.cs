@@ -21,9 +21,9 @@ public class AnimationUtil
         if(playerCardUsePayload == null){
             return false;
         }
-        // A single-target card misses a monster whose distance is above 0, so no hurt animation
+        // A short-range card misses a monster whose distance is above 0, so no hurt animation
         // plays.
-        if(playerCardUsePayload.hitRangeType == HitRangeType.SingleTarget){
+        if(playerCardUsePayload.hitRangeType == PlayerCardHitRangeType.Short){
             if(monsterCard.Properties.distance > 0){
                 return false;
             }
@@ -51,7 +51,7 @@ public class AnimationUtil
         if(playerCardUsePayload == null){
             return false;
         }
-        if(playerCardUsePayload.hitRangeType == HitRangeType.SingleTarget){
+        if(playerCardUsePayload.hitRangeType == PlayerCardHitRangeType.Short){
             if(monsterCard.Properties.distance > 0){
                 return false;
             }

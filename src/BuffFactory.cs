@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using CombatScene;
 
 public class BuffFactory {
     public static Buff Create(BuffProperties properties, string args) {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QEvent;
-using QFramework.TinyBattle;
 using UnityEngine;
 
 // Buff管理
@@ -48,7 +46,7 @@ public class BuffManager
 
         // Checked after cloning and id assignment, so a rejected buff still uses up an instance
         // id.
-        if (newBuff.SourceType == BuffSourceType.None)
+        if (newBuff.SourceType == BuffSourceType.Unknown)
         {
             throw new Exception("未知的Buff来源");
         }

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using QEvent;
-using QFramework.TinyBattle;
 
 /// <summary>
 /// Base for anything that can carry buffs. Each taker owns exactly one BuffManager, created in the

@@ -26,7 +26,7 @@ public class CardUseActionConsumeDownBuff : Buff
 
     protected override void OnRemove(BuffTaker taker)
     {
-        ((PlayerBuffTaker)taker).DecreaseCardUseActionConsume(decreaseValue, isReset: true);
+        ((PlayerBuffTaker)taker).DecreaseCardUseActionConsume(decreaseValue, reverse: true);
     }
 
     /// <summary>

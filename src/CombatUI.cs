@@ -913,10 +913,18 @@ public class CombatUI : QUIPanel
 
 
     #region 提示界面
+    private void Update()
+    {
+        if (HelpObj.activeInHierarchy)
+        {
+            SlideImage();
+        }
+    }
+
     /// <summary>
     /// A swipe ends on mouse-up; right swipe goes to the previous help page, left to the next or
-    /// closes on the last. Zero horizontal distance does nothing. Must be called every frame to
-    /// catch the press and release.
+    /// closes on the last. Zero horizontal distance does nothing. Update calls it every frame while
+    /// the help pages show, to catch the press and release.
     /// </summary>
     public void SlideImage()
     {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using QEvent;
-using QFramework.TinyBattle;
 
 /// <summary>
 /// 疑惑状态，以受到攻击为移除条件

@@ -1,11 +1,9 @@
-using Frameworks;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using GameState;
 
 
 public class EquipUI : QUIPanel

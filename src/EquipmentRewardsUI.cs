@@ -1,13 +1,10 @@
 using UnityEngine;
-using QGUI;
 using System.Collections;
-using QGUI.QEventdele;
 using System;
-using GameState;
+using static GameState;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
-using SelfTestWork;
 using DG.Tweening;
 
 /// <summary>

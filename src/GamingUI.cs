@@ -1,4 +1,3 @@
-using QCollections;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -44,8 +44,8 @@ public class GiddyBuff : Buff
     public override void BeforeTakerAttack(BuffTaker taker, PlayerCardType cardType)
     {
         HashSet<BuffType> set = taker.GetAllBuffTypes();
-        QEvent.LimitEffectEvent args = new QEvent.LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
-        QFramework.Singleton<QEvent.QEventSingleton>.Instance.RunEvent(QEvent.BattleEvent.LimitEffectEnable.ToString(), null,
+        LimitEffectEvent args = new LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
+        Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.LimitEffectEnable.ToString(), null,
            args);
     }
 
@@ -61,8 +61,8 @@ public class GiddyBuff : Buff
         {
             (taker as MonsterBuffTaker).SetStateToDoubt(false);
         }
-        QEvent.LimitEffectEvent args = new QEvent.LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
-        QFramework.Singleton<QEvent.QEventSingleton>.Instance.RunEvent(QEvent.BattleEvent.LimitEffectEnable.ToString(), null,
+        LimitEffectEvent args = new LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
+        Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.LimitEffectEnable.ToString(), null,
            args);
     }
 
@@ -71,8 +71,8 @@ public class GiddyBuff : Buff
         // The event is raised only while the stun is still active after settling.
         if (ConsumeSelf(taker))
         {
-            QEvent.LimitEffectEvent args = new QEvent.LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
-            QFramework.Singleton<QEvent.QEventSingleton>.Instance.RunEvent(QEvent.BattleEvent.LimitEffectEnable.ToString(), null,
+            LimitEffectEvent args = new LimitEffectEvent((taker as MonsterBuffTaker).GetMonsterCardInstanceId(),Properties.type);
+            Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.LimitEffectEnable.ToString(), null,
                args);
         }
     }

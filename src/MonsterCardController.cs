@@ -194,7 +194,7 @@ public class MonsterCardController : MonoBehaviour
 		if (playerAttackPayload.isAttackCard)
 		{
 			//尖刺盔甲的特质，玩家是否带有在这里判断
-			if (monsterCard.Properties.thorns > 0 && playerAttackPayload.hitRangeType == PlayerCardHitRangeType.SingleTarget)
+			if (monsterCard.Properties.thorns > 0 && playerAttackPayload.hitRangeType == PlayerCardHitRangeType.Short)
 			{
 				monsterBeAttackPayload.thorns = monsterCard.Properties.thorns;
 			}

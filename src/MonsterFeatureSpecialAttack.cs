@@ -37,7 +37,7 @@ public class MonsterFeatureSpecialAttack : MonsterFeature
 			roundsPassed = 0;
 			MonsterSpecialAttackPayload payload = new MonsterSpecialAttackPayload();
 			payload.monsterCardInstanceId = taker.GetMonsterCardInstanceId();
-			Buff buff = BuffFactory.Create(attackBuff);
+			Buff buff = BuffFactory.Create(attackBuff, null);
 			// If the factory builds no buff, the attack goes out without one.
 			if (buff != null)
 			{

@@ -151,9 +151,15 @@ public class NoviceGuideUI : QUIPanel {
         }
     }
 
+    private void Update()
+    {
+        SlideImage();
+    }
+
     /// <summary>
     /// Public and polled: it reads mouse down and up from Input, so it only works when called every
-    /// frame by its caller. A press and release at the same x counts as a tap and changes no page.
+    /// frame, as Update does while the guide shows. A press and release at the same x counts as a tap
+    /// and changes no page.
     /// </summary>
     public void SlideImage()
     {

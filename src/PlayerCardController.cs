@@ -266,7 +266,7 @@ public class PlayerCardController : MonoBehaviour
         MonoSingleton<QAudioSingleton>.Instance.PlayerEffectAudio(AudioName.CardDestroy);
         // Raised before recycling so listeners still receive this card's hand slot.
         Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.CardBeDiscard.ToString(), SortInHand);
-        MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.CardDiscard, playerCard.Properties.id.ToString());
+        MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.CardDestroy, playerCard.Properties.id.ToString());
         RecycleSelf();
     }
 

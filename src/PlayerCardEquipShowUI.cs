@@ -1,7 +1,4 @@
 using DG.Tweening;
-using DK;
-using DK.ConstData;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,6 @@
 using UnityEngine.EventSystems;
 using UnityEngine;
-using SceneBattle;
+using static SceneBattle;
 using DG.Tweening;
 
 /// <summary>
@@ -355,8 +355,8 @@ public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler
         {
             CancelDrag();
             targetMasterCard.CancelArrowSelected();
-            // A distance above 0 means the target is out of reach for Near cards of these types.
-            if (targetMasterCard.GetDistance() > 0 && playerCardHitRangeType == PlayerCardHitRangeType.Near)
+            // A distance above 0 means the target is out of reach for short-range cards of these types.
+            if (targetMasterCard.GetDistance() > 0 && playerCardHitRangeType == PlayerCardHitRangeType.Short)
             {
                 if (playerCardType == PlayerCardType.Attack || playerCardType == PlayerCardType.Defence || playerCardType == PlayerCardType.Special)
                 {

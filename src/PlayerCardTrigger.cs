@@ -1,4 +1,3 @@
-using SceneBattle;
 using System;
 using UnityEngine;
 

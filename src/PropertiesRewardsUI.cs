@@ -183,7 +183,7 @@ public class PropertiesRewardsUI : QUIPanel
 		// Refresh after saving so the accessor reflects the newly stored properties before the
 		// next panel opens.
 		gamePropertiesAccessor.Refresh();
-        MonoSingleton<QUISingleton>.Instance.OpenPanel<ChoiceLevelUI>();
+        MonoSingleton<QUISingleton>.Instance.OpenPanel<ChoiceLevelUI>(ePanelType.Window);
     }
     
     /// <summary>重新设置所有卡牌位置</summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ConfigModels;
-using DamagelessAction;
-using GameState;
+using static GameState;
 using UnityEngine;
 
 public class SceneBattle
@@ -648,7 +646,7 @@ public class SceneBattle
                 continue;
             }
 
-            if (attackPayload.hitRangeType == PlayerCardTargetRangeSelectionType.Distance)
+            if (attackPayload.hitRangeType == PlayerCardHitRangeType.Short)
             {
                 // An enemy with distance above 0 cannot be hit by distance-limited cards. It is
                 // left out, and LimitEffectEnable is raised so the blocked hit is reported for

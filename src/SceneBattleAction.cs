@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Common.Utils;
 
 /// <summary>
 /// Maps card instance ids to their spawned view controllers and holds the layout anchors for

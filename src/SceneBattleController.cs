@@ -3,10 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using QFramework;
-using GameState;
-using GameMessage;
-using DataCheck;
+using static GameState;
 
 //监听并处理Battle流程的各个事件
 public class SceneBattleController : MonoBehaviour
@@ -280,7 +277,7 @@ public class SceneBattleController : MonoBehaviour
 
         sceneBattleAction.PlayerCardBeUsed(playerCard);
 
-        List<NewMonsterCard> monsterCards = sceneBattle.GetTargetMonsterCards(cardUsePayload, monsterCardInstanceId);
+        List<NewMonsterCard> monsterCards = sceneBattle.GetTargetMonsterCards(cardUsePayload, monsterCardInstanceId, false);
         if (monsterCards.Count > 0)
         {
             MonsterBeAttackPayload monsterBeAttackPayload = sceneBattleAction.MonsterBeAttated(cardUsePayload, monsterCards);
@@ -572,7 +569,7 @@ public class SceneBattleController : MonoBehaviour
             // After the monster in the last position has acted, the next stage is flagged to hand
             // control back to the player.
             bool isLastPositionMonster = monsterCard.position == sceneBattle.GetLastMonsterPosition();
-            sceneBattle.ProceedNextStage(attachPlayerFirst: isLastPositionMonster);
+            sceneBattle.ProceedNextStage(breakRound: isLastPositionMonster);
         }
     }
 
@@ -773,12 +770,12 @@ public class SceneBattleController : MonoBehaviour
             else
             {
                 monsterCard.DecreaseDinstance();
-                sceneBattle.ProceedNextStage(attachPlayerFirst: true);
+                sceneBattle.ProceedNextStage(breakRound: true);
             }
         }
         else
         {
-            sceneBattle.ProceedNextStage(attachPlayerFirst: true);//怪物释放特殊技能之后，currentInActionMonster 会变为空
+            sceneBattle.ProceedNextStage(breakRound: true);//怪物释放特殊技能之后，currentInActionMonster 会变为空
         }
     }
 
@@ -812,7 +809,7 @@ public class SceneBattleController : MonoBehaviour
         yield return new WaitForSeconds(duration);
 
         // The payload decides whether the defence stage is skipped.
-        sceneBattle.ProceedNextStage(attachPlayerFirst: _monsterSpecialAttackPayload.disablePlayerDefence);
+        sceneBattle.ProceedNextStage(breakRound: _monsterSpecialAttackPayload.disablePlayerDefence);
     }
 
     private void PlayerInDefence()
@@ -884,7 +881,7 @@ public class SceneBattleController : MonoBehaviour
     private IEnumerator CallUpMonsters(MonsterCallUpEventArgs args)
     {
         List<NewMonsterCard> newMonsterCards = null;
-        if (args.position == MonsterPosition.Random)
+        if (args.position == MonsterPosition.None)
         {
             newMonsterCards = sceneBattle.CreateMonserInRandomPosition(args.monsterCardId, args.monsterCount);
         }
@@ -1146,7 +1143,7 @@ public class SceneBattleController : MonoBehaviour
         {
             // Ending the attack phase hands the turn on with the player-first flag set.
             playerController.AfterPlayerAttackRoundEnd();
-            sceneBattle.ProceedNextStage(attachPlayerFirst: true);
+            sceneBattle.ProceedNextStage(breakRound: true);
         }
         else if (sceneBattle.CurrentBattleStage == SceneBattle.BattleStage.PlayerDefencing)
         {

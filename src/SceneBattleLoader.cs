@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameState;
+using static GameState;
 
 /// <summary>
 /// Builds the battle start state from the saved career progress and the static game assets.

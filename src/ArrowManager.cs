@@ -1,0 +1,101 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// 瞄准箭头：从卡牌出发，箭头跟随手指。箭头头部带触发碰撞体，进入怪物卡时选中它，离开时取消选中，
+/// 离开任何碰撞体都以 "ArrayManage" 交给拖拽中的卡牌处理。
+/// </summary>
+public class ArrowManager : MonoSingleton<ArrowManager>
+{
+    private BoxCollider2D arrowHead;
+    private Action<string, Collider2D> collisionExitTriggerHandler;
+    private MonsterCardController targetMasterCard;
+    private PlayerCardType playerCardType;
+    private PlayerCardHitRangeType playerCardHitRangeType;
+    private Vector3 dragStartPosition;
+
+    private void Awake()
+    {
+        arrowHead = gameObject.AddComponent<BoxCollider2D>();
+        arrowHead.size = new Vector2(10, 10);
+        arrowHead.enabled = false;
+    }
+
+    public void SetOnCollisionExitTrigger(Action<string, Collider2D> handler)
+    {
+        collisionExitTriggerHandler = handler;
+    }
+
+    public void SetPlayerCardInfo(PlayerCardType playerCardType, PlayerCardHitRangeType playerCardHitRangeType)
+    {
+        this.playerCardType = playerCardType;
+        this.playerCardHitRangeType = playerCardHitRangeType;
+    }
+
+    /// <summary>
+    /// 显示箭头，起点和头部都在卡牌上。
+    /// </summary>
+    public void OnBeginDrag(Vector3 startPosition)
+    {
+        targetMasterCard = null;
+        dragStartPosition = startPosition;
+        transform.position = startPosition;
+        arrowHead.enabled = true;
+    }
+
+    public void UpdateDragStartPosition(Vector3 startPosition)
+    {
+        dragStartPosition = startPosition;
+    }
+
+    /// <summary>
+    /// 箭头头部跟随手指。
+    /// </summary>
+    public void OnDrag(PointerEventData eventData)
+    {
+        transform.position = eventData.position;
+    }
+
+    public MonsterCardController GetTargetMasterCard()
+    {
+        return targetMasterCard;
+    }
+
+    /// <summary>
+    /// 隐藏箭头并清除目标。
+    /// </summary>
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        arrowHead.enabled = false;
+        targetMasterCard = null;
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        MonsterCardController monsterCard = collision.GetComponent<MonsterCardController>();
+        if (arrowHead.enabled && monsterCard != null)
+        {
+            targetMasterCard = monsterCard;
+            monsterCard.ShowInArrowSelected();
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (!arrowHead.enabled)
+        {
+            return;
+        }
+        MonsterCardController monsterCard = collision.GetComponent<MonsterCardController>();
+        if (monsterCard != null && monsterCard == targetMasterCard)
+        {
+            targetMasterCard = null;
+            monsterCard.CancelArrowSelected();
+        }
+        if (collisionExitTriggerHandler != null)
+        {
+            collisionExitTriggerHandler("ArrayManage", collision);
+        }
+    }
+}
