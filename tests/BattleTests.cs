@@ -1,0 +1,142 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>A battle: entering it, the player's action, the enemy turn and defence, info, pause and help.</summary>
+public class BattleTests : GameSession
+{
+    [Fact]
+    public void FirstBattleShowsTheGuideThenTheIntroThenDealsTheMonstersAndTheHand()
+    {
+        Start();
+        OpenMap();
+        Run("click Go1-1");
+        Assert.NotNull(Find("NoviceGuideUI(Clone)/Image1"));
+
+        Run("swipe left", "swipe left");
+        Assert.NotNull(Find("NoviceGuideUI(Clone)/Image3"));
+        Run("swipe right");
+        Assert.NotNull(Find("NoviceGuideUI(Clone)/Image2"));
+        Run("swipe left", "swipe left", "click YesButton");
+        Assert.NotNull(Find("LevelCutToCombatUI(Clone)"));
+        Run("wait 8");
+
+        Assert.Null(Find("NoviceGuideUI(Clone)"));
+        Assert.Equal(6, MonsterLife("Pos2"));
+        Assert.Equal(5, HandTitles().Count);
+        Assert.Equal(20, PlayerLife);
+        Assert.Equal("Reset", Sprite("GetCardButton"));
+        Assert.True(Game.gamePropertiesAccessor.Value.systemSettings.openNoviceGuideUI);
+    }
+
+    [Fact]
+    public void CardsArePlayedOnMonstersThroughTheArrowOrDiscarded()
+    {
+        EnterBattle("1", 1);
+
+        Run("drag " + HandCard("短剑突刺") + " Pos2");
+        Assert.Equal(3, MonsterLife("Pos2"));
+        Assert.Equal(15, PlayerAction);
+        Assert.Equal(4, HandTitles().Count);
+
+        Run("drag " + HandCard("闪避") + " Pos2");
+        Assert.Equal("这张牌只能在防御阶段使用。", Text("tipsText"));
+        Assert.Equal(4, HandTitles().Count);
+
+        Run("drag " + HandCard("闪避") + " Discard");
+        Assert.DoesNotContain("闪避", HandTitles());
+        Assert.Equal(3, HandTitles().Count);
+        Assert.Equal(3, MonsterLife("Pos2"));
+    }
+
+    [Fact]
+    public void ShortRangeCardCannotReachAMonsterAtADistance()
+    {
+        EnterBattle("1", 2);
+
+        Run("drag " + HandCard("短剑突刺") + " Pos1");
+
+        Assert.Equal("目标距离太远，无法攻击。", Text("tipsText"));
+        Assert.Equal(4, MonsterLife("Pos1"));
+        Assert.Equal(5, HandTitles().Count);
+    }
+
+    [Fact]
+    public void DrawButtonRedrawsTheHandFirstThenDrawsOneCard()
+    {
+        EnterBattle("1", 1);
+
+        Run("click GetCardButton", "wait 2");
+        Assert.Equal(15, PlayerAction);
+        Assert.Equal(5, HandTitles().Count);
+        Run("drag " + HandCard(HandTitles()[0]) + " Discard", "click GetCardButton", "wait 2");
+
+        Assert.Equal(5, HandTitles().Count);
+        Assert.Equal(10, PlayerAction);
+        Assert.Equal("DrawACard", Sprite("GetCardButton"));
+    }
+
+    [Fact]
+    public void EndingTheRoundLetsMonstersAttackAndADefenceCardBlocks()
+    {
+        EnterBattle("1", 1);
+
+        Run("click RoundOverButton", "wait 3");
+        Assert.Equal(SceneBattle.BattleStage.PlayerDefencing, Battle.CurrentBattleStage);
+        Run("drag " + HandCard("招架") + " AttackTrigger", "wait 4");
+        Assert.Equal(20, PlayerLife);
+        Assert.Equal(2, Battle.Round.round);
+        Assert.Equal(5, HandTitles().Count);
+        Assert.Equal(17, PlayerAction);
+
+        Run("click RoundOverButton", "wait 3", "click RoundOverButton", "wait 4");
+        Assert.Equal(18, PlayerLife);
+        Assert.Equal(3, Battle.Round.round);
+    }
+
+    [Fact]
+    public void ClearingAWaveBringsTheNextOne()
+    {
+        EnterBattle("1", 2);
+
+        PlayUntil(() => Battle.Round.currentSubBattleIndex == 2);
+        Run("wait 4");
+
+        Assert.Equal(5, MonsterLife("Pos2"));
+        Assert.Single(Battle.MonsterCards.battleground);
+    }
+
+    [Fact]
+    public void HoldingAMonstersFeatureShowsItsDescription()
+    {
+        EnterBattle("1", 2);
+
+        Run("down MonsterTrait");
+        Assert.Equal("远程防御：距离越远防御越高。", Text("MonsterCard(Clone)/Feature/MessageText"));
+        Run("up MonsterTrait");
+        Assert.Null(Find("MonsterCard(Clone)/Feature"));
+    }
+
+    [Fact]
+    public void PauseShowsHelpPagesAndReturnsOrLeavesForTheHub()
+    {
+        EnterBattle("1", 2);
+
+        Run("click PauseButton", "click HelpButton");
+        Assert.NotNull(Find("HelpPage1"));
+        Run("swipe left");
+        Assert.NotNull(Find("HelpPage2"));
+        Run("swipe left");
+        Assert.Null(Find("HelpObj"));
+        Run("click ReturnButton");
+        Assert.Null(Find("PauseUI"));
+        Assert.NotNull(Find("RoundOverButton"));
+
+        Run("click PauseButton", "click ReturnMainUIButton");
+        Assert.NotNull(Find("GamingUI(Clone)"));
+        Assert.Equal(1, Progress.completeBattle.subBattleIndex);
+
+        Run("click GamingButton", "click Go1-2", "wait 8", "click PauseButton", "click GiveUpButton");
+        Assert.NotNull(Find("GamingUI(Clone)"));
+        Assert.Equal(0, Progress.completeBattle.subBattleIndex);
+    }
+}
