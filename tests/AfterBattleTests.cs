@@ -44,6 +44,28 @@ public class AfterBattleTests : GameSession
     }
 
     [Fact]
+    public void RewardsAlreadyOwnedAreNotGivenAgain()
+    {
+        EnterBattle("1", 5);
+        Save(g =>
+        {
+            g.playerProperties.gameProgress[0].ownedCardGroups.Add(6);
+            g.playerProperties.gameProgress[0].ownedEquipments.Add(1);
+            return g;
+        });
+
+        FightToTheEnd();
+        Run("wait 2");
+
+        Assert.Null(Find("EquipmentRewardsUI(Clone)"));
+        Assert.NotNull(Find("PropertiesRewardsUI(Clone)"));
+        Run("click Rewards3", "click GoButton");
+        Assert.Single(Progress.ownedCardGroups.FindAll(id => id == 6));
+        Assert.Single(Progress.ownedEquipments);
+        Assert.Single(Progress.ownedAttributeRewards);
+    }
+
+    [Fact]
     public void LosingShowsTheRunsFiguresAndLeadsToTheHub()
     {
         EnterBattle("1", 1);

@@ -106,6 +106,48 @@ public class BattleTests : GameSession
     }
 
     [Fact]
+    public void EquipmentAndAttributeRewardsTakeEffectAsTheBattleStarts()
+    {
+        Start();
+        SaveCompleted("1", 0);
+        Save(g =>
+        {
+            g.playerProperties.decks[0] = new CareerDeck { careerId = 1, baseGroup = 10, giftGroup = 1, primaryHandGroup = 2, secondaryHandGroup = 3, decoration = 5, armor = 3 };
+            g.playerProperties.gameProgress[0].ownedAttributeRewards.Add(7);
+            return g;
+        });
+        OpenMap();
+        Run("click Go1-1", "wait 8");
+
+        Assert.Equal(5, MonsterLife("Pos2"));
+        Run("show");
+        Assert.Contains("PlayerEnhanceBuff1 <b_MasterOfFight>", output.ToString());
+        Assert.Contains("PlayerEnhanceBuff2 <b_ActionRecoverUp>", output.ToString());
+        Assert.Contains("PlayerEnhanceBuff3 <b_Agile>", output.ToString());
+        Assert.Equal("GuangYaoSZ", Sprite("AccessoriesImage"));
+        Run("down PlayerEnhanceBuff1");
+        Assert.NotNull(Find("PlayerEnhanceBuff1/Message"));
+        Run("up PlayerEnhanceBuff1");
+        Assert.Null(Find("PlayerEnhanceBuff1/Message"));
+    }
+
+    [Fact]
+    public void MonstersUseTheirFeaturesInTheEnemyTurn()
+    {
+        EnterBattle("2-2", 1);
+        int hand = HandTitles().Count;
+
+        Run("click RoundOverButton", "wait 2");
+        Assert.Equal(SceneBattle.BattleStage.PlayerDefencing, Battle.CurrentBattleStage);
+        Assert.True(Battle.Round.monsterInSpecialAttack);
+        Run("click RoundOverButton", "wait 3");
+
+        Assert.Equal(hand - 1, HandTitles().Count);
+        Assert.Equal(18, PlayerLife);
+        Assert.Contains("Error: 没有注册过事件：DropCardAnimFinished", output.ToString());
+    }
+
+    [Fact]
     public void HoldingAMonstersFeatureShowsItsDescription()
     {
         EnterBattle("1", 2);

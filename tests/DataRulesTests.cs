@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,5 +12,51 @@ public class DataRulesTests
         string[] row = CSVFileHelper.GetRow("1,\"7,8,9\",\"say \"\"hi\"\"\",,end");
 
         Assert.Equal(new[] { "1", "7,8,9", "say \"hi\"", "", "end" }, row);
+    }
+
+    [Fact]
+    public void BothLanguagesHoldTheSameRowsAndNumbers()
+    {
+        Dictionary<string, Dictionary<int, Dictionary<string, string>>> chinese = Singleton<GameDateLoad>.Instance.LoadLanguage(gLanguageType.Chinese);
+        Dictionary<string, Dictionary<int, Dictionary<string, string>>> english = Singleton<GameDateLoad>.Instance.LoadLanguage(gLanguageType.English);
+
+        Assert.Equal(14, chinese.Count);
+        Assert.Equal(chinese.Keys, english.Keys);
+        foreach (string table in chinese.Keys)
+        {
+            Assert.Equal(chinese[table].Keys, english[table].Keys);
+            foreach (int id in chinese[table].Keys)
+            {
+                foreach (KeyValuePair<string, string> cell in chinese[table][id])
+                {
+                    if (double.TryParse(cell.Value, out double number))
+                    {
+                        Assert.Equal(number, double.Parse(english[table][id][cell.Key]));
+                    }
+                }
+            }
+        }
+    }
+
+    [Fact]
+    public void ReaderTurnsCellsIntoListsPairsAndOptionalRows()
+    {
+        PropertiesReader reader = new PropertiesReader(Singleton<GameDateLoad>.Instance.LoadLanguage(gLanguageType.English));
+
+        BattleRewardProperties lastReward = reader.GetBattleRewardPropertiesByLevelId("6-1");
+        Assert.Empty(lastReward.cardGroupRewards);
+        Assert.Equal(new List<int> { 11 }, lastReward.equipmentRewards);
+        EquipmentProperties cape = reader.GetEquipmentProperties(2);
+        Assert.Equal(0.3f, cape.doubtToAllChance);
+        Assert.Equal(1, cape.doubtToAllRound);
+        Assert.Equal(0, cape.actinoRecoverEnhanceValue);
+        Assert.Equal(1, reader.GetPlayerCardProperties(14)[0].drawCardsByLethal);
+        Assert.Equal(0, reader.GetPlayerCardProperties(1)[0].drawCardsByLethal);
+        Assert.Equal(6, reader.GetPlayerCardProperties(14)[1].attack);
+        CardDeckProperties deck = reader.GetCardDeckProperties();
+        Assert.Equal(new[] { 10 }, deck.baseGroup.ConvertAll(g => g.id));
+        Assert.Equal(new[] { 1, 4, 5 }, deck.giftGroup.ConvertAll(g => g.id));
+        Assert.Equal(new List<int> { 29, 30, 31, 25, 27 }, deck.primaryHandGroup[1].cards);
+        Assert.Equal(16, reader.GetBattleProperties().Count);
     }
 }

@@ -195,6 +195,46 @@ public abstract class GameSession : IDisposable
         }
     }
 
+    /// <summary>
+    /// A battle of the saved career set up by the game's own loader, without its views; the player and
+    /// the monsters read their buffs back when they refresh, as their views do.
+    /// </summary>
+    protected static SceneBattle LoadBattle(string battleId, int subBattleIndex)
+    {
+        Singleton<QEventSingleton>.Instance.Init();
+        Save(g =>
+        {
+            g.playerProperties.selectedBattle = new BattleSelector { battleId = battleId, subBattleIndex = subBattleIndex };
+            return g;
+        });
+        SceneBattle battle = new SceneBattle(Game.gameAssetsAccessor, Game.gamePropertiesAccessor);
+        battle.LoadBattle();
+        battle.BattlePalyer.SetUpdateUIAction(() => battle.BattlePalyer.buffManager.GetAll());
+        foreach (NewMonsterCard monster in battle.MonsterCards.battleground)
+        {
+            monster.SetUpdateUIAction(() => monster.buffManager.GetAll());
+        }
+        return battle;
+    }
+
+    /// <summary>Puts a monster of the given card on the battleground, with its features attached.</summary>
+    protected static NewMonsterCard AddMonster(SceneBattle battle, int cardId, MonsterPosition position)
+    {
+        NewMonsterCard monster = battle.CreateMonserInPosition(cardId, position);
+        monster.SetUpdateUIAction(() => monster.buffManager.GetAll());
+        battle.AddMonstersToBattleground(new List<NewMonsterCard> { monster });
+        monster.featureManager.AddFeatures(MonsterFeatureFactory.CreateAll(monster.Properties.monsterFeatureDefine));
+        return monster;
+    }
+
+    /// <summary>Collects the arguments of a battle event while the test runs.</summary>
+    protected static List<EventArgs> Listen(BattleEvent battleEvent)
+    {
+        List<EventArgs> raised = new List<EventArgs>();
+        Singleton<QEventSingleton>.Instance.AddEvent(battleEvent.ToString(), (object sender, EventArgs e) => raised.Add(e));
+        return raised;
+    }
+
     /// <summary>From a fresh start into a battle of the map, the novice guide already seen.</summary>
     protected void EnterBattle(string battleId, int subBattleIndex)
     {

@@ -96,6 +96,37 @@ public class MenuTests : GameSession
     }
 
     [Fact]
+    public void MapOpensTheNextLevelsAlongEachPath()
+    {
+        Start();
+        SaveCompleted("2-1", 5, 1);
+        OpenMap();
+        Assert.Equal("BoxOpen", Sprite("2-1/Box/BoxImage"));
+        Assert.NotNull(Find("Go3-1-1"));
+        Assert.Null(Find("Go3-2-1"));
+
+        SaveCompleted("4-2", 5, 3);
+        Run("click ReturnButton", "click GamingButton");
+        Assert.NotNull(Find("Go5-3-1"));
+        Assert.NotNull(Find("Go5-4-1"));
+
+        SaveCompleted("5-4", 3, 4);
+        Run("click ReturnButton", "click GamingButton");
+        Assert.NotNull(Find("Go6-2-1"));
+        Assert.Null(Find("Go6-1-1"));
+
+        Save(g =>
+        {
+            g.playerProperties.gameProgress[0].passBattles.Add(new BattleSelector { battleId = "6-2", subBattleIndex = 1 });
+            return g;
+        });
+        Run("click ReturnButton", "click GamingButton");
+        Assert.Equal("BoxOpen", Sprite("4-2/Box/BoxImage"));
+        Assert.Equal("BoxOpen", Sprite("6-2/Part1/BoxImage1"));
+        Assert.Equal("BoxClose", Sprite("2-3/Box/BoxImage"));
+    }
+
+    [Fact]
     public void MapOpensTheLevelAfterTheSavedOneAndStartsItsBattle()
     {
         Start();
