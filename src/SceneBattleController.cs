@@ -1141,7 +1141,7 @@ public class SceneBattleController : MonoBehaviour
     {
         if (sceneBattle.CurrentBattleStage == SceneBattle.BattleStage.PlayerInAction)
         {
-            // Ending the attack phase hands the turn on with the player-first flag set.
+            // Ending the attack phase hands the turn on with the break-round flag set.
             playerController.AfterPlayerAttackRoundEnd();
             sceneBattle.ProceedNextStage(breakRound: true);
         }

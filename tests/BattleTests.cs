@@ -46,6 +46,24 @@ public class BattleTests : GameSession
         Assert.DoesNotContain("闪避", HandTitles());
         Assert.Equal(3, HandTitles().Count);
         Assert.Equal(3, MonsterLife("Pos2"));
+
+        Run("drag " + HandCard("喘息") + " AttackTrigger");
+        Assert.Equal(17, PlayerAction);
+        Assert.Equal(3, HandTitles().Count);
+        Run("down " + HandCard("招架"));
+        Assert.Equal(1.5f, Find(HandCard("招架")).transform.localScale.x, 3);
+        Run("up " + HandCard("招架"));
+        Assert.Equal(1f, Find(HandCard("招架")).transform.localScale.x, 3);
+    }
+
+    [Fact]
+    public void QuittingMidBattleRecordsTheLevelAsFailed()
+    {
+        EnterBattle("1", 1);
+
+        Run("key Escape", "click QuitButton");
+
+        Assert.Contains("[TalkingData] TDGAMission.OnFailed(1-1, 强退游戏)", output.ToString());
     }
 
     [Fact]

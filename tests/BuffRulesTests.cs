@@ -3,24 +3,11 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>Each buff's effect and how it runs out.</summary>
-public class BuffRulesTests : GameSession
+public class BuffRulesTests : BattleRules
 {
-    private SceneBattle battle;
-
-    private Player Player
-    {
-        get { return battle.BattlePalyer; }
-    }
-
-    private void Load()
-    {
-        Start();
-        battle = LoadBattle("1", 1);
-    }
-
     private static void Add(BuffTaker taker, Buff buff)
     {
-        taker.AddBuffs(new List<Buff> { DamageRulesTests.Sourced(buff) });
+        taker.AddBuffs(new List<Buff> { Sourced(buff) });
     }
 
     /// <summary>The end of a round for a player or a monster, as their controllers run it.</summary>

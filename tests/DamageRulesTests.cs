@@ -3,21 +3,8 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>Damage against defence, crippling blows and dodge, double hits, reach, and card costs.</summary>
-public class DamageRulesTests : GameSession
+public class DamageRulesTests : BattleRules
 {
-    private SceneBattle battle;
-
-    private Player Player
-    {
-        get { return battle.BattlePalyer; }
-    }
-
-    private void Load()
-    {
-        Start();
-        battle = LoadBattle("1", 1);
-    }
-
     private PlayerCard Card(int id)
     {
         PlayerCard card = PlayerCard.InitGroup(new List<int> { id }, Game.gameAssetsAccessor)[0];
@@ -67,15 +54,6 @@ public class DamageRulesTests : GameSession
         goblin.ApplyPlayerDefenceAttackPayload(new PlayerCardUsePayload { attack = 5 });
         Assert.Equal(0, goblin.Properties.life);
         Assert.Equal(new List<int> { 2, 1, 3, 2, 1 }, inflicted);
-    }
-
-    private static int sources;
-
-    /// <summary>Gives the buff a source of its own, as a played card would.</summary>
-    internal static Buff Sourced(Buff buff)
-    {
-        buff.SetSource(BuffSourceType.PlayerCard, ++sources);
-        return buff;
     }
 
     [Fact]

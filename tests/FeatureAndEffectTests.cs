@@ -3,19 +3,11 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>Each monster feature, and each effect of equipment and attribute rewards.</summary>
-public class FeatureAndEffectTests : GameSession
+public class FeatureAndEffectTests : BattleRules
 {
-    private SceneBattle battle;
-
     private NewMonsterCard Goblin
     {
         get { return battle.MonsterCards.battleground[0]; }
-    }
-
-    private void Load()
-    {
-        Start();
-        battle = LoadBattle("1", 1);
     }
 
     private static float Act(NewMonsterCard monster)

@@ -297,3 +297,29 @@ public abstract class GameSession : IDisposable
         }
     }
 }
+
+/// <summary>The first battle's rules, its player and monsters loaded without their views.</summary>
+public abstract class BattleRules : GameSession
+{
+    protected SceneBattle battle;
+
+    protected Player Player
+    {
+        get { return battle.BattlePalyer; }
+    }
+
+    protected void Load()
+    {
+        Start();
+        battle = LoadBattle("1", 1);
+    }
+
+    private static int sources;
+
+    /// <summary>Gives the buff a source of its own, as a played card would.</summary>
+    protected static Buff Sourced(Buff buff)
+    {
+        buff.SetSource(BuffSourceType.PlayerCard, ++sources);
+        return buff;
+    }
+}
