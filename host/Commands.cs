@@ -194,7 +194,7 @@ public class Commands
         Button button = t.GetComponent<Button>();
         if (button != null)
         {
-            line += button.enabled && button.interactable ? " [Button]" : " [Button, off]";
+            line += button.enabled ? " [Button]" : " [Button, off]";
         }
         output.WriteLine(line);
         foreach (Transform child in t)

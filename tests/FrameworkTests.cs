@@ -21,7 +21,7 @@ public class FrameworkTests : GameSession
         GameObject second = pool.SpawnGo("Cards");
         Assert.NotSame(first, second);
         Assert.True(first.activeSelf && second.activeSelf);
-        first.transform.SetParent(null);
+        first.transform.SetParent(null, false);
         pool.DisSpawnGo("Cards", first);
         Assert.False(first.activeSelf);
         Assert.Same(parent, first.transform.parent);

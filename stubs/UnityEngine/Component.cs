@@ -31,12 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -85,11 +79,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return World.StartCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            World.StopCoroutines(this);
         }
 
         /// <summary>Calls the named method of this behaviour after the given game time.</summary>

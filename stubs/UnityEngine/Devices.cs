@@ -59,9 +59,5 @@ namespace UnityEngine
             isPlaying = clip != null;
         }
 
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 }

@@ -51,7 +51,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;
         public Vector2 pressPosition;
-        public Vector2 delta;
         public GameObject pointerPress;
         public GameObject pointerDrag;
         public GameObject rawPointerPress;
@@ -99,7 +98,6 @@ namespace UnityEngine.EventSystems
             Vector2 now = Input.mousePosition;
             if (now != pointer.position)
             {
-                pointer.delta = now - pointer.position;
                 pointer.position = now;
                 Drag();
             }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger = true;
-
         internal virtual bool Overlaps(Collider2D other)
         {
             return false;
@@ -18,7 +16,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
         private void Box(out Vector3 center, out Vector3 half)

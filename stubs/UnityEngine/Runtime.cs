@@ -49,20 +49,9 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Insert = 277,
         Home = 278,
-        End = 279,
-        Menu = 319,
-        Mouse0 = 323,
     }
 
     public static class Input
@@ -70,7 +59,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static bool mouseDown;
         private static bool mouseUp;
-        private static bool mouseHeld;
         private static Vector3 pointer;
 
         public static bool multiTouchEnabled { get; set; } = true;
@@ -95,11 +83,6 @@ namespace UnityEngine
             return button == 0 && mouseUp;
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && mouseHeld;
-        }
-
         internal static bool pointerPressed
         {
             get { return mouseDown; }
@@ -115,19 +98,11 @@ namespace UnityEngine
             pointer = position;
             mouseDown |= down;
             mouseUp |= up;
-            if (down)
-            {
-                mouseHeld = true;
-            }
         }
 
         internal static void EndFrame()
         {
             keysDown.Clear();
-            if (mouseUp)
-            {
-                mouseHeld = false;
-            }
             mouseDown = false;
             mouseUp = false;
         }
@@ -135,7 +110,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            mouseHeld = false;
             pointer = Vector3.zero;
             multiTouchEnabled = true;
         }
@@ -144,7 +118,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception,
@@ -173,10 +146,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public static class Application
@@ -189,11 +159,6 @@ namespace UnityEngine
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
         }
 
         /// <summary>Sends OnApplicationQuit at the end of the frame and ends the frame loop.</summary>
@@ -211,7 +176,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width { get { return 1920; } }
-        public static int height { get { return 1080; } }
         public static float dpi { get { return 160f; } }
     }
 

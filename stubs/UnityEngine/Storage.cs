@@ -85,11 +85,6 @@ namespace UnityEngine
             Data.strings[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             Data.ints.Remove(key);

@@ -59,12 +59,6 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return localEulerAngles; }
-            set { localEulerAngles = value; }
-        }
-
         public Vector3 TransformPoint(Vector3 local)
         {
             return position + Vector3.Scale(lossyScale, local);
@@ -80,11 +74,6 @@ namespace UnityEngine
         private static float Divide(float a, float b)
         {
             return b == 0 ? 0 : a / b;
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -151,11 +140,6 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? World.RootIndex(gameObject) : _parent.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null)
@@ -173,11 +157,6 @@ namespace UnityEngine
             {
                 SetSiblingIndex(_parent.children.Count);
             }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         public IEnumerator GetEnumerator()

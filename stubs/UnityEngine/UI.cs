@@ -19,16 +19,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         internal void AddPersistentListener(Action call)
         {
             persistent.Add(call);
@@ -72,13 +62,11 @@ namespace UnityEngine.UI
         {
         }
 
-        public bool interactable = true;
-
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable)
+            if (isActiveAndEnabled)
             {
                 onClick.Invoke();
             }
