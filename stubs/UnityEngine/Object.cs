@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Object: the base of every engine object, with Unity's rule that a
-// destroyed object compares equal to null, and the static Destroy / Find / Instantiate helpers.
+// destroyed object compares equal to null (only a scene load destroys objects here), and the
+// static FindObjectOfType / Instantiate helpers.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -51,15 +52,6 @@ namespace UnityEngine
         public override string ToString()
         {
             return IsNull(this) ? "null" : name + " (" + GetType().Name + ")";
-        }
-
-        /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
-        public static void Destroy(Object obj)
-        {
-            if (!IsNull(obj))
-            {
-                World.QueueDestroy(obj);
-            }
         }
 
         public static void DontDestroyOnLoad(Object target)
