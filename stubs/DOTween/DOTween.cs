@@ -12,20 +12,12 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
-        InSine,
-        OutSine,
         InOutSine,
         InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
         InQuart,
         OutQuart,
-        InOutQuart,
         InBack,
         OutBack,
         InOutBack,
@@ -35,14 +27,11 @@ namespace DG.Tweening
     {
         Restart,
         Yoyo,
-        Incremental,
     }
 
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
         LocalAxisAdd,
     }
 
@@ -57,7 +46,6 @@ namespace DG.Tweening
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
         internal bool killed;
-        internal bool nested;
         private bool started;
         private float waited;
 
@@ -175,7 +163,6 @@ namespace DG.Tweening
         internal void Add(Tween tween)
         {
             DOTween.Remove(tween);
-            tween.nested = true;
             steps.Add(tween);
         }
 
@@ -219,17 +206,10 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2);
                 case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1) / 2;
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (-2 * t + 2) * (-2 * t + 2) / 2;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - Pow(-2 * t + 2, 3) / 2;
                 case Ease.InQuart: return t * t * t * t;
                 case Ease.OutQuart: return 1 - Pow(1 - t, 4);
-                case Ease.InOutQuart: return t < 0.5f ? 8 * Pow(t, 4) : 1 - Pow(-2 * t + 2, 4) / 2;
                 case Ease.InBack: return C3 * t * t * t - C1 * t * t;
                 case Ease.OutBack: return 1 + C3 * Pow(t - 1, 3) + C1 * Pow(t - 1, 2);
                 case Ease.InOutBack:
@@ -253,11 +233,6 @@ namespace DG.Tweening
         {
             DOTween.Update(Time.deltaTime);
         }
-
-        private void OnDestroy()
-        {
-            DOTween.Clear();
-        }
     }
 
     public static class DOTween
@@ -269,6 +244,8 @@ namespace DG.Tweening
         {
             if (runner == null)
             {
+                // A new world: the tweens of the last one go with its runner.
+                active.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 runner = go.AddComponent<DOTweenComponent>();
@@ -279,11 +256,6 @@ namespace DG.Tweening
         internal static void Remove(Tween tween)
         {
             active.Remove(tween);
-        }
-
-        internal static void Clear()
-        {
-            active.Clear();
         }
 
         internal static void Update(float dt)

@@ -36,17 +36,14 @@ public static class TalkingDataGA
 
 public class TDGAAccount
 {
-    public readonly string accountId;
-
-    private TDGAAccount(string accountId)
+    private TDGAAccount()
     {
-        this.accountId = accountId;
     }
 
     public static TDGAAccount SetAccount(string accountId)
     {
         TalkingDataLog.Write("TDGAAccount.SetAccount", accountId);
-        return new TDGAAccount(accountId);
+        return new TDGAAccount();
     }
 }
 

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour. A MonoBehaviour's messages
 // (Awake, OnEnable, Start, Update, ...) are found by name and sent by the frame loop in World.
-using System;
 using System.Collections;
 using UnityEngine.StandIn;
 
@@ -34,11 +33,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>()

@@ -81,7 +81,7 @@ namespace UnityEngine.EventSystems
 
         private void Update()
         {
-            if (Input.pointerPressed)
+            if (Input.GetMouseButtonDown(0))
             {
                 GameObject target = pendingPress;
                 pendingPress = null;
@@ -101,7 +101,7 @@ namespace UnityEngine.EventSystems
                 pointer.position = now;
                 Drag();
             }
-            if (Input.pointerReleased)
+            if (Input.GetMouseButtonUp(0))
             {
                 Release();
             }

@@ -18,11 +18,6 @@ namespace UnityEngine
             get { return Engine.FrameTime; }
         }
 
-        public static float time
-        {
-            get { return (float)timeExact; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)timeExact; }
@@ -48,7 +43,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32,
         Home = 278,
@@ -81,16 +75,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && mouseUp;
-        }
-
-        internal static bool pointerPressed
-        {
-            get { return mouseDown; }
-        }
-
-        internal static bool pointerReleased
-        {
-            get { return mouseUp; }
         }
 
         internal static void SetPointer(Vector2 position, bool down, bool up)
