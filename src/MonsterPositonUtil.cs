@@ -38,8 +38,8 @@ public class  MonsterPositonUtil{
     }
 
     public static MonsterPosition GetFirstPosition(List<MonsterPosition> positions){
-        // Seeded with 1, so the result is never above 1; an empty list returns position 1.
-        int firstPositin = 1;
+        // Starts at 6, so an empty list returns position 6.
+        int firstPositin = 6;
         foreach (MonsterPosition position in positions)
         {
             firstPositin = Mathf.Min(firstPositin, (int)position);

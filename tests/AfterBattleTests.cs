@@ -77,7 +77,7 @@ public class AfterBattleTests : GameSession
         });
         Run("click PauseButton", "click ReturnMainUIButton", "click GamingButton", "click Go1-1", "wait 8");
 
-        Run("drag " + HandCard("短剑突刺") + " Pos2");
+        Run("drag " + HandCard("连斩") + " Pos2");
         for (int i = 0; i < 6 && Find("GameOverUI(Clone)") == null; i++)
         {
             Run("click RoundOverButton", "wait 3");

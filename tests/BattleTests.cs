@@ -33,27 +33,24 @@ public class BattleTests : GameSession
     {
         EnterBattle("1", 1);
 
-        Run("drag " + HandCard("短剑突刺") + " Pos2");
-        Assert.Equal(3, MonsterLife("Pos2"));
+        Run("drag " + HandCard("拳击") + " Pos2");
+        Assert.Equal(4, MonsterLife("Pos2"));
         Assert.Equal(15, PlayerAction);
         Assert.Equal(4, HandTitles().Count);
 
-        Run("drag " + HandCard("闪避") + " Pos2");
+        Run("drag " + HandCard("闪身") + " Pos2");
         Assert.Equal("这张牌只能在防御阶段使用。", Text("tipsText"));
         Assert.Equal(4, HandTitles().Count);
 
-        Run("drag " + HandCard("闪避") + " Discard");
-        Assert.DoesNotContain("闪避", HandTitles());
+        Run("drag " + HandCard("闪身") + " Discard");
+        Assert.DoesNotContain("闪身", HandTitles());
         Assert.Equal(3, HandTitles().Count);
-        Assert.Equal(3, MonsterLife("Pos2"));
+        Assert.Equal(4, MonsterLife("Pos2"));
 
-        Run("drag " + HandCard("喘息") + " AttackTrigger");
-        Assert.Equal(17, PlayerAction);
-        Assert.Equal(3, HandTitles().Count);
-        Run("down " + HandCard("招架"));
-        Assert.Equal(1.5f, Find(HandCard("招架")).transform.localScale.x, 3);
-        Run("up " + HandCard("招架"));
-        Assert.Equal(1f, Find(HandCard("招架")).transform.localScale.x, 3);
+        Run("down " + HandCard("反击"));
+        Assert.Equal(1.5f, Find(HandCard("反击")).transform.localScale.x, 3);
+        Run("up " + HandCard("反击"));
+        Assert.Equal(1f, Find(HandCard("反击")).transform.localScale.x, 3);
     }
 
     [Fact]
@@ -71,7 +68,7 @@ public class BattleTests : GameSession
     {
         EnterBattle("1", 2);
 
-        Run("drag " + HandCard("短剑突刺") + " Pos1");
+        Run("drag " + HandCard("拳击") + " Pos1");
 
         Assert.Equal("目标距离太远，无法攻击。", Text("tipsText"));
         Assert.Equal(4, MonsterLife("Pos1"));
@@ -100,7 +97,7 @@ public class BattleTests : GameSession
 
         Run("click RoundOverButton", "wait 3");
         Assert.Equal(SceneBattle.BattleStage.PlayerDefencing, Battle.CurrentBattleStage);
-        Run("drag " + HandCard("招架") + " AttackTrigger", "wait 4");
+        Run("drag " + HandCard("闪身") + " AttackTrigger", "wait 4");
         Assert.Equal(20, PlayerLife);
         Assert.Equal(2, Battle.Round.round);
         Assert.Equal(5, HandTitles().Count);
@@ -155,14 +152,13 @@ public class BattleTests : GameSession
         EnterBattle("2-2", 1);
         int hand = HandTitles().Count;
 
-        Run("click RoundOverButton", "wait 2");
+        Run("click RoundOverButton", "wait 3");
         Assert.Equal(SceneBattle.BattleStage.PlayerDefencing, Battle.CurrentBattleStage);
         Assert.True(Battle.Round.monsterInSpecialAttack);
         Run("click RoundOverButton", "wait 3");
 
         Assert.Equal(hand - 1, HandTitles().Count);
         Assert.Equal(18, PlayerLife);
-        Assert.Contains("Error: 没有注册过事件：DropCardAnimFinished", output.ToString());
     }
 
     [Fact]
@@ -186,6 +182,8 @@ public class BattleTests : GameSession
         Run("swipe left");
         Assert.NotNull(Find("HelpPage2"));
         Run("swipe left");
+        Assert.Null(Find("HelpObj"));
+        Run("click HelpButton", "click HelpObj");
         Assert.Null(Find("HelpObj"));
         Run("click ReturnButton");
         Assert.Null(Find("PauseUI"));

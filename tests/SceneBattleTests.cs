@@ -101,6 +101,7 @@ public class SceneBattleTests : GameSession
     {
         Start();
         SceneBattle battle = LoadBattle("1", 1);
+        Assert.Equal(MonsterPosition.Pos2, battle.GetFirstMonsterPosition());
         AddMonster(battle, 1, MonsterPosition.Pos5);
         AddMonster(battle, 1, MonsterPosition.Pos1);
 

@@ -87,8 +87,6 @@ namespace DG.Tweening
         internal abstract void Begin();
 
         internal abstract float Run(float dt);
-
-        internal abstract void Finish();
     }
 
     public class Tweener : Tween
@@ -141,13 +139,6 @@ namespace DG.Tweening
             apply(Eases.Evaluate(ease, t));
             return done ? position - duration : -1;
         }
-
-        internal override void Finish()
-        {
-            Begin();
-            bool back = loopType == LoopType.Yoyo && loops > 0 && loops % 2 == 0;
-            apply(back ? 0 : 1);
-        }
     }
 
     public sealed class Sequence : Tween
@@ -183,15 +174,6 @@ namespace DG.Tweening
                 current++;
             }
             return dt;
-        }
-
-        internal override void Finish()
-        {
-            for (; current < steps.Count; current++)
-            {
-                steps[current].Finish();
-                steps[current].onComplete?.Invoke();
-            }
         }
     }
 
@@ -274,19 +256,14 @@ namespace DG.Tweening
             return new Sequence();
         }
 
-        /// <summary>Kills the running tweens of the target; with complete, they first jump to their end.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        /// <summary>Kills the running tweens of the target where they stand.</summary>
+        public static int Kill(object targetOrId)
         {
             int count = 0;
             foreach (Tween tween in new List<Tween>(active))
             {
                 if (!tween.killed && Equals(tween.target, targetOrId))
                 {
-                    if (complete)
-                    {
-                        tween.Finish();
-                        tween.onComplete?.Invoke();
-                    }
                     tween.killed = true;
                     active.Remove(tween);
                     count++;

@@ -119,9 +119,10 @@ namespace DG.Tweening
             return tween;
         }
 
+        /// <summary>The game only kills with complete false: the tweens stop where they stand.</summary>
         public static int DOKill(this Component target, bool complete = false)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
     }
 

@@ -72,10 +72,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (typeof(T) == typeof(GameObject))
-                {
-                    return go as T;
-                }
                 T found = go.GetComponent<T>();
                 if (found != null)
                 {
