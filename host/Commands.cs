@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -117,14 +116,11 @@ public class Commands
             name = name.Substring(0, hash);
         }
         string[] parts = name.Split('/');
-        foreach (GameObject root in Engine.Roots)
+        foreach (GameObject go in Engine.AllObjects())
         {
-            foreach (GameObject go in Walk(root))
+            if (go.activeInHierarchy && Matches(go.transform, parts) && --wanted == 0)
             {
-                if (Matches(go.transform, parts) && --wanted == 0)
-                {
-                    return go;
-                }
+                return go;
             }
         }
         return null;
@@ -140,22 +136,6 @@ public class Commands
             }
         }
         return true;
-    }
-
-    private static IEnumerable<GameObject> Walk(GameObject go)
-    {
-        if (!go.activeInHierarchy)
-        {
-            yield break;
-        }
-        yield return go;
-        foreach (Transform child in go.transform)
-        {
-            foreach (GameObject inner in Walk(child.gameObject))
-            {
-                yield return inner;
-            }
-        }
     }
 
     /// <summary>Prints the active objects under the Canvas, with each Text's text, each Image's sprite and fill, a colour other than white, and each Button marked.</summary>
