@@ -11,9 +11,6 @@ public class ArrowManager : MonoSingleton<ArrowManager>
     private BoxCollider2D arrowHead;
     private Action<string, Collider2D> collisionExitTriggerHandler;
     private MonsterCardController targetMasterCard;
-    private PlayerCardType playerCardType;
-    private PlayerCardHitRangeType playerCardHitRangeType;
-    private Vector3 dragStartPosition;
 
     private void Awake()
     {
@@ -27,10 +24,11 @@ public class ArrowManager : MonoSingleton<ArrowManager>
         collisionExitTriggerHandler = handler;
     }
 
+    /// <summary>
+    /// 卡牌类型和射程只决定箭头的画法，这里不绘制箭头。
+    /// </summary>
     public void SetPlayerCardInfo(PlayerCardType playerCardType, PlayerCardHitRangeType playerCardHitRangeType)
     {
-        this.playerCardType = playerCardType;
-        this.playerCardHitRangeType = playerCardHitRangeType;
     }
 
     /// <summary>
@@ -39,14 +37,15 @@ public class ArrowManager : MonoSingleton<ArrowManager>
     public void OnBeginDrag(Vector3 startPosition)
     {
         targetMasterCard = null;
-        dragStartPosition = startPosition;
         transform.position = startPosition;
         arrowHead.enabled = true;
     }
 
+    /// <summary>
+    /// 起点只决定箭头身体的画法，这里不绘制箭头。
+    /// </summary>
     public void UpdateDragStartPosition(Vector3 startPosition)
     {
-        dragStartPosition = startPosition;
     }
 
     /// <summary>
