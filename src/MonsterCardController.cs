@@ -331,8 +331,8 @@ public class MonsterCardController : MonoBehaviour
 		Tweener t2 = transform.DOLocalMoveY(distTransform.localPosition.y - 40f, duration2).SetEase(Ease.OutBack);
 		Tweener t3 = transform.DOLocalMoveY(distTransform.localPosition.y + 40f, duration3).SetEase(Ease.OutBack);
 		Tweener t4 = transform.DOLocalMoveY(distTransform.localPosition.y, duration4).SetEase(Ease.OutBack);
-		// The scale step waits 0.1 seconds, which is not counted in animDuration below, so the
-		// reported 0.42 seconds ends before the sequence completes at 0.52.
+		// The scale step waits 0.1 seconds, which animDuration below counts, so the reported 0.52
+		// seconds end with the sequence.
 		Tweener t5 = transform.DOScale(distTransform.localScale, duration6).SetEase(Ease.OutBack).SetDelay(duration5);
 
 		//然后指定动画结束
@@ -347,7 +347,7 @@ public class MonsterCardController : MonoBehaviour
 
 		//怪物攻击的参数初始化，从怪物的身上获取参数更新，主要是攻击值
 		MonsterAttackPayload monsterAttackPayload = new MonsterAttackPayload();
-		monsterAttackPayload.animDuration = duration + duration2 + duration3 + duration4 + duration6;
+		monsterAttackPayload.animDuration = duration + duration2 + duration3 + duration4 + duration5 + duration6;
 		monsterAttackPayload.attack = monsterCard.GetAttackValue();
 		monsterAttackPayload.cripplingBlows = monsterCard.GetCripplingBlowsValue();
 		//怪物攻击属性，例如燃烧

@@ -298,7 +298,7 @@ public class MonsterCardShowUI : MonoBehaviour
     {
         foreach (Transform childTansform in BuffTransform)
         {
-            if (!childTansform.gameObject.activeInHierarchy)//判断是空位，开始添加buff信息
+            if (!childTansform.gameObject.activeSelf)//判断是空位，开始添加buff信息
             {
                 childTansform.gameObject.SetActive(true);
                 childTansform.GetComponent<Image>().sprite = Resources.Load<Sprite>(BuffPath.ReturnBuffImagePath(buffProperties.type));
@@ -335,10 +335,9 @@ public class MonsterCardShowUI : MonoBehaviour
         //显示buff图标
         for (int i = 0; i < buffList.Count; i++)
         {
-            // The first five buffs target the horizontal bar, which has four slots; with distance
-            // shown, e.g. buffs 3 and 4 find no free slot and are not drawn. Later buffs go to the
-            // three vertical slots.
-            if (i < 5)
+            // The horizontal bar has four slots, three with distance shown; the buffs that do not
+            // fit there go to the three vertical slots.
+            if (i < (newMonsterCard.Properties.distance > 0 ? 3 : 4))
             {
                 BuffShow(HorBuff, buffList[i].Properties);
             }
@@ -469,8 +468,8 @@ public class MonsterCardShowUI : MonoBehaviour
     /// <param name="newMonsterCard"></param>
     void ShowMonsterReceivedAttacks(NewMonsterCard newMonsterCard)
     {
-        // Only a loss of life plays the hit; healing updates the text but leaves the stored life
-        // unchanged.
+        // Only a loss of life plays the hit; healing updates the stored life too, so the next
+        // loss is measured from the healed value.
         if (newMonsterCard.Properties.life < monsterProperties.life)
         {
             // The shown value is negative, e.g. 10 to 7 shows "-3".
@@ -478,8 +477,8 @@ public class MonsterCardShowUI : MonoBehaviour
             OverText.text = changeValue.ToString();
             StartCoroutine(ShowByHit());
             StartCoroutine(ShowOver());
-            monsterProperties.life = newMonsterCard.Properties.life;
         }
+        monsterProperties.life = newMonsterCard.Properties.life;
     }
     IEnumerator ShowByHit()
     {

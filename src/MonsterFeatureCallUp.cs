@@ -45,11 +45,12 @@ public class MonsterFeatureCallUp : MonsterFeature
 			roundsPassed = 0;
 
 			var monsterList = taker.GetAllMonsters();
-			// With a full field the cycle still resets, so the next attempt waits a whole
-			// interval.
+			// With a full field the cycle still resets and counts this round, so the next attempt
+			// waits a whole interval.
 			if (monsterList.Count == 6)
 			{
 				//  场上怪物已满， 不召唤。
+				roundsPassed++;
 				return 0;
 			}
 			// E.g. 4 monsters present and monsterCount 3 gives min(2, 3) = 2 summoned.

@@ -20,7 +20,7 @@ public class MonsterFeatureFactory
 			// Empty segments, such as from a trailing semicolon, are skipped.
 			if (item.Trim().Length > 0)
 			{
-				singleDefineGroup.Add(item);
+				singleDefineGroup.Add(item.Trim());
 			}
 		}
 		foreach (var single in singleDefineGroup)

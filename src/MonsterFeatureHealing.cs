@@ -44,10 +44,11 @@ public class MonsterFeatureHealing : MonsterFeature
 		{
 			roundsPassed = 0;
 			var ownerHpIsNotMax = taker.RandomGetHurtMonsterInBattleground();
-			// With no injured monster the cycle still resets and the counter is not advanced, so
-			// the next check is one step behind.
+			// With no injured monster the cycle still resets and counts this round, so the next
+			// check comes a whole interval later.
 			if (ownerHpIsNotMax == null)
 			{
+				roundsPassed++;
 				return 0;
 			}
 			ownerHpIsNotMax.ApplyAttributeEnhance(MonsterFeatureAttribute.Life, lifeRecover);

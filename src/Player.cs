@@ -77,10 +77,10 @@ public class Player : PlayerBuffTaker {
 		_defaultState.atrocityTotal = hasCardConsumeAtrocity ? careerProperties.atrocityTotal : 0;
 
 		// Action starts full. Hidden and atrocity start at the career's init values, not at their
-		// totals.
+		// totals, and at zero when the run does not use those costs.
 		_defaultState.action = DefaultState.actionTotal;
-		_defaultState.hidden = careerProperties.hiddenInit;
-		_defaultState.atrocity = careerProperties.atrocityInit;
+		_defaultState.hidden = hasCardConsumeHidden ? careerProperties.hiddenInit : 0;
+		_defaultState.atrocity = hasCardConsumeAtrocity ? careerProperties.atrocityInit : 0;
 
 		// 仅初始化时使用
 		_defaultState.actionRecover = 5;

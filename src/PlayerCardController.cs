@@ -34,6 +34,9 @@ public class PlayerCardController : MonoBehaviour
     public void Init(PlayerCard playerCard)
     {
         this.playerCard = playerCard;
+        // Resetting here means a pooled card reused for a new PlayerCard never carries state from
+        // its previous use; it comes before the views read the card.
+        playerCard.Reset();
         playerCardShowUI = GetComponent<PlayerCardShowUI>();
         playerCardMovement = GetComponent<PlayerCardMovement>();
         playerCardShowUI.Init(playerCard);
@@ -43,9 +46,6 @@ public class PlayerCardController : MonoBehaviour
         distTransform = null;
         SortInHand = -1;
         isInFeatureShowing = false;
-        // Resetting here means a pooled card reused for a new PlayerCard never carries state from
-        // its previous use.
-        playerCard.Reset();
     }
 
     public void UpdateShow(PlayerCard playerCard)

@@ -285,11 +285,11 @@ public class PlayerController : MonoBehaviour
             payload.attack = player.playerCardPropertiesModify.GetAttack(playerCard);
             payload.cripplingBlows = player.playerCardPropertiesModify.GetCripplingBlows(playerCard); ;
             payload.damageEnhanceOnTargetInDoubt = player.State.damageEnhanceOnTargetInDoubt;
-            // This adds the player's doubt rounds to the slow rounds of an attack card. The
-            // resulting value then controls whether the slowing buff near the end of this method
-            // is created and how long it lasts. For example, a card with 1 slow round and a player
-            // state of 2 doubt rounds gives a 3-round SlowingBuff on the monster.
-            playerCardProperties.slowRounds += player.State.attackCardDoubtRounds;
+            // This adds the player's doubt rounds to the doubt rounds of an attack card. The
+            // resulting value then controls whether the doubting buff near the end of this method
+            // is created and how long it lasts. For example, a card with 1 doubt round and a player
+            // state of 2 doubt rounds gives a 3-round DoubtingBuff on the monster.
+            playerCardProperties.doubtRounds += player.State.attackCardDoubtRounds;
         }
         else
         {

@@ -6,10 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerEffectConcoction : PlayerEffect {
 
-    /// <summary>
-    /// This is built with type SourceOfCorrupt, not Concoction.
-    /// </summary>
-    public PlayerEffectConcoction() : base(PlayerEffectType.SourceOfCorrupt) {
+    public PlayerEffectConcoction() : base(PlayerEffectType.Concoction) {
     }
 
     public override PlayerEffectUsePayload Apply(PlayerEffectUsePayload effectUsePayload) {

@@ -7,10 +7,7 @@ public class PlayerEffectForceOfCripplingBlows : PlayerEffect {
 
     private int cripplingBlowsEnhanceValue;
 
-    /// <summary>
-    /// This is constructed with type Horn, not ForceOfCripplingBlows.
-    /// </summary>
-    public PlayerEffectForceOfCripplingBlows(int cripplingBlowsEnhanceValue) : base(PlayerEffectType.Horn) {
+    public PlayerEffectForceOfCripplingBlows(int cripplingBlowsEnhanceValue) : base(PlayerEffectType.ForceOfCripplingBlows) {
         this.cripplingBlowsEnhanceValue = cripplingBlowsEnhanceValue;
     }
 

@@ -94,8 +94,8 @@ public class PlayerShowUI : MonoBehaviour
 
     /// <summary>
     /// Caches the totals once, so later changes to the totals are not reflected in the bars.
-    /// uiPlayerState is the same object as player.State, so the diff in ShowPlayerReceivedAttacks
-    /// compares the state with itself.
+    /// uiPlayerState is a copy of player.State, which ShowPlayerReceivedAttacks compares the new
+    /// state against.
     /// </summary>
     public void Init(Player player)
     {
@@ -194,9 +194,7 @@ public class PlayerShowUI : MonoBehaviour
 
         foreach (Transform BuffIcon in BuffTransform)
         {
-            // activeInHierarchy is false for every slot when the parent is inactive, so in that
-            // case the first slot is reused each time.
-            if (BuffIcon.gameObject.activeInHierarchy == false)
+            if (BuffIcon.gameObject.activeSelf == false)
             {
                 BuffIcon.gameObject.SetActive(true);
                 BuffIcon.GetComponent<Image>().sprite = Resources.Load<Sprite>(BuffPath.ReturnBuffImagePath(buff.Properties.type));

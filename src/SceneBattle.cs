@@ -387,9 +387,13 @@ public class SceneBattle
         {
             for (int i = 0; i < count; i++)
             {
-                if (PlayerCards.hand.Count == 5)
+                if (PlayerCards.hand.Count + drawPlayerCardsToHand.Count == 5)
                 {
                     Debug.Log("手牌已经有5张了");
+                    break;
+                }
+                if (PlayerCards.deck.Count == 0)
+                {
                     break;
                 }
 

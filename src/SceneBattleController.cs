@@ -721,7 +721,7 @@ public class SceneBattleController : MonoBehaviour
         {
             monsterCard.RecoveLife();
             float duration = sceneBattleAction.CheckMonsterAlive(new List<NewMonsterCard>() { monsterCard});
-            yield return duration;
+            yield return new WaitForSeconds(duration);
 
             //等待怪物动作执行完毕再通知
             if (monsterCard.CanEffectFeature())

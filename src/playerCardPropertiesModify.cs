@@ -30,6 +30,9 @@ public class PlayerCardPropertiesModify {
 	#region EXPOSE
 	// 获取要使用的卡牌配置
 	public PlayerCardProperties GetPlayerCardPropertiesToUse(PlayerCard playerCard = null) {
+		if(playerCard == null) {
+			playerCard = this.playerCard;
+		}
 		// In an attack chain the double-hit properties replace the current ones, so any reset or
 		// modification of Properties is ignored while chaining.
 		if(!player.State.inAttackChain) {

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>A battle: entering it, the player's action, the enemy turn and defence, info, pause and help.</summary>
@@ -51,6 +53,61 @@ public class BattleTests : GameSession
         Assert.Equal(1.5f, Find(HandCard("反击")).transform.localScale.x, 3);
         Run("up " + HandCard("反击"));
         Assert.Equal(1f, Find(HandCard("反击")).transform.localScale.x, 3);
+    }
+
+    [Fact]
+    public void AMonsterCardShowsEachLossFromItsLifeAtTheTimeAndAllItsBuffs()
+    {
+        EnterBattle("1", 1);
+        NewMonsterCard goblin = Battle.MonsterCards.battleground[0];
+        Transform card = MonsterCard("Pos2");
+
+        Run("drag " + HandCard("拳击") + " Pos2");
+        goblin.ApplyAttributeEnhance(MonsterFeatureAttribute.LifeRecover, 2);
+        goblin.RecoveLife();
+        Run("drag " + HandCard("突进") + " Pos2");
+        Assert.Equal(2, MonsterLife("Pos2"));
+        Assert.Equal("-4", card.Find("HitEffect/Over/OverText").GetComponent<Text>().text);
+
+        card.gameObject.SetActive(false);
+        goblin.ApplyAttributeEnhance(MonsterFeatureAttribute.Distance, 1);
+        List<Buff> buffs = new List<Buff> { new GiddyBuff(1), new DoubtingBuff(1), new PoisonBuff(1), new BleedingBuff(1), new BurningBuff(1, 1) };
+        buffs.ForEach(buff => buff.SetSource(BuffSourceType.PlayerCard, 1));
+        goblin.AddBuffs(buffs);
+        Assert.Equal(4, ActiveChildren(card.Find("Card/HorBuff")));
+        Assert.Equal(2, ActiveChildren(card.Find("Card/VerBuff")));
+    }
+
+    private static int ActiveChildren(Transform parent)
+    {
+        int count = 0;
+        foreach (Transform child in parent)
+        {
+            count += child.gameObject.activeSelf ? 1 : 0;
+        }
+        return count;
+    }
+
+    [Fact]
+    public void TheExpertOfFightRewardMakesTheNextAttackDoubtItsTarget()
+    {
+        Start();
+        SaveCompleted("1", 0);
+        Save(g =>
+        {
+            g.playerProperties.gameProgress[0].ownedAttributeRewards.Add(8);
+            return g;
+        });
+        OpenMap();
+        Run("click Go1-1", "wait 8");
+        NewMonsterCard goblin = Battle.MonsterCards.battleground[0];
+        Buff giddy = new GiddyBuff(1);
+        giddy.SetSource(BuffSourceType.PlayerCard, 1);
+        goblin.AddBuffs(new List<Buff> { giddy });
+        Run("drag " + HandCard("拳击") + " Pos2");
+
+        Assert.Equal(3, MonsterLife("Pos2"));
+        Assert.Equal(new HashSet<BuffType> { BuffType.Giddying, BuffType.Doubting }, goblin.GetAllBuffTypes());
     }
 
     [Fact]

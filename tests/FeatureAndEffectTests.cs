@@ -124,7 +124,6 @@ public class FeatureAndEffectTests : BattleRules
         Goblin.ReduceLifeDirectly(4);
 
         Act(shaman);
-        Act(shaman);
         Assert.Equal(2, Goblin.Properties.life);
         Act(shaman);
 
@@ -154,6 +153,8 @@ public class FeatureAndEffectTests : BattleRules
         Assert.Equal(BuffType.SourceOfCorrupt, BuffOf("腐源"));
         Assert.Equal(BuffType.ProbabilisticDamageEnchance, BuffOf("卓越一击(0.5,2)"));
         Assert.Equal(BuffType.CripplingBlowsUp, BuffOf("破甲之力(1)"));
+        Assert.Equal(PlayerEffectType.ForceOfCripplingBlows, PlayerEffectFactory.CreateByName("破甲之力(1)").Type);
+        Assert.Equal(PlayerEffectType.Concoction, PlayerEffectFactory.CreateByName("化合物").Type);
         Assert.Equal(BuffType.Sharp, BuffOf("敏锐(1)"));
         Assert.Equal(BuffType.MasterOfDefence, BuffOf("防御专家(2,1)"));
         Assert.Equal(BuffType.Agile, BuffOf("迅捷(2,1)"));

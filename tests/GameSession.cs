@@ -162,18 +162,25 @@ public abstract class GameSession : IDisposable
         return titles;
     }
 
-    /// <summary>The life shown on the monster standing on the given slot (Pos1 to Pos6).</summary>
-    protected static int MonsterLife(string slot)
+    /// <summary>The card of the monster standing on the given slot (Pos1 to Pos6).</summary>
+    protected static Transform MonsterCard(string slot)
     {
         Vector3 place = Find(slot).transform.position;
         foreach (Transform card in Find("Pool").transform)
         {
             if (card.gameObject.activeSelf && card.GetComponent<MonsterCardController>() != null && Vector3.Distance(card.position, place) < 50)
             {
-                return int.Parse(card.Find("Card/Blood/BloodText").GetComponent<Text>().text);
+                return card;
             }
         }
-        return 0;
+        return null;
+    }
+
+    /// <summary>The life shown on the monster standing on the given slot.</summary>
+    protected static int MonsterLife(string slot)
+    {
+        Transform card = MonsterCard(slot);
+        return card == null ? 0 : int.Parse(card.Find("Card/Blood/BloodText").GetComponent<Text>().text);
     }
 
     protected static int PlayerLife

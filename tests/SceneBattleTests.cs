@@ -152,6 +152,16 @@ public class SceneBattleTests : GameSession
         battle.DrawCardsToHand(5);
         battle.IncreaseCardUsedCount();
         Assert.False(battle.Round.IsDrawCardWillReDrawAll());
+
+        battle.MoveAllHandCardsToDeck();
+        battle.DrawCardsToHand(3);
+        battle.DrawCardsToHand(5);
+        Assert.Equal(5, battle.PlayerCards.hand.Count);
+        battle.MoveAllHandCardsToDeck();
+        battle.PlayerCards.deck.RemoveRange(2, battle.PlayerCards.deck.Count - 2);
+        battle.DrawCardsToHand(5);
+        Assert.Equal(2, battle.PlayerCards.hand.Count);
+        Assert.Empty(battle.PlayerCards.deck);
     }
 
     [Fact]
