@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class ArgumentParseUtil
 {
@@ -37,8 +38,8 @@ public class ArgumentParseUtil
         float[] results = new float[values.Length];
         for (int i = 0; i < values.Length; i++)
         {
-            // float.Parse is culture-sensitive, so decimal separators may differ between locales.
-            results[i] = float.Parse(values[i]);
+            // The definitions write decimals with a dot, whatever the player's culture.
+            results[i] = float.Parse(values[i], CultureInfo.InvariantCulture);
         }
         return results;
     }

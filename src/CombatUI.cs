@@ -111,7 +111,6 @@ public class CombatUI : QUIPanel
         // Cached once in Init; Enter and the save paths call Refresh so Value reflects the latest
         // saved data.
         gamePropertiesAccessor = MonoSingleton<TestGameController>.Instance.GetGameState.gamePropertiesAccessor;
-        careerId = gamePropertiesAccessor.Value.GetSelectedCareerId();
 
         propertiesReader = new PropertiesReader(Singleton<GameDateLoad>.Instance._dicAllWords);
 
@@ -228,6 +227,7 @@ public class CombatUI : QUIPanel
 
 
         gamePropertiesAccessor.Refresh();
+        careerId = gamePropertiesAccessor.Value.GetSelectedCareerId();
 
 
         // Returns pooled objects before a new battle is set up.
@@ -349,8 +349,10 @@ public class CombatUI : QUIPanel
     private void ShowTips(int id)
     {
 
-        // Kills running tweens and restores full scale and colour first, so a new tip interrupts a
-        // fading one cleanly.
+        // Cancels the hide of an earlier tip, kills running tweens and restores full scale and
+        // colour first, so a new tip interrupts a fading one cleanly.
+        CancelInvoke("HideTips");
+        CancelInvoke("InitTips");
         InitTips();
 
         TipsText(id);
@@ -785,6 +787,8 @@ public class CombatUI : QUIPanel
 
         HelpObj.SetActive(true);
         // Help always opens on the first page.
+        HelpObj.transform.GetChild(0).gameObject.SetActive(true);
+        HelpObj.transform.GetChild(1).gameObject.SetActive(false);
         leftNum = 0;
         Debug.Log("帮助界面");
     }

@@ -169,6 +169,9 @@ public class EquipmentRewardsUI : QUIPanel
         {
             rewardNum += 1;
         }
+        // The sway of an earlier visit stops here, so each slot runs only the sway started below.
+        Reward1.transform.DOKill();
+        Reward2.transform.DOKill();
         // With rewardNum 0 the single slot is still shown, but ShowReward leaves its previous
         // sprite in place.
         if (rewardNum < 2)
@@ -183,8 +186,7 @@ public class EquipmentRewardsUI : QUIPanel
         else
         {
             Reward1.transform.localPosition = new Vector3(-210f, 420f, 0);
-            // Two slots sit at about -200 and 200 and each sways 20 units; these tweens are never
-            // killed here, so repeated Enter calls stack loops.
+            // Two slots sit at about -200 and 200 and each sways 20 units.
             Reward1.transform.DOLocalMoveX(-190f, 0.8f).From().SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutBack);
             Reward2.transform.localPosition = new Vector3(190f, 420f, 0);
             Reward2.transform.DOLocalMoveX(210f, 0.8f).From().SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutBack);

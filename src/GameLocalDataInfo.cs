@@ -82,11 +82,12 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
                     };
                 
             } 
-            //重置卡牌数据
+        }
+        //重置卡牌数据
+        for (int ad = 0; ad < dataContainer.playerProperties.decks.Count; ad++)
+        {
             if (dataContainer.playerProperties.decks[ad].careerId == careeid)
             {
-                // decks is read with the gameProgress index, so it needs at least as many entries,
-                // and only the deck at the same index is checked against the career.
                 CareerDeck _CareerDeck = new CareerDeck
                 {
                     careerId = careeid,

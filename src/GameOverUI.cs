@@ -47,8 +47,6 @@ public class GameOverUI : QUIPanel
         AttackNumImage = GetGo("AttackNumImage");
 
         gamePropertiesAccessor = MonoSingleton<TestGameController>.Instance.GetGameState.gamePropertiesAccessor;
-        // Read once in Init; every later Enter matches progress entries against this value.
-        careeid = gamePropertiesAccessor.Value.GetSelectedCareerId();
 
     }
 
@@ -59,6 +57,7 @@ public class GameOverUI : QUIPanel
         // Refresh runs before GetBattlePlayData so the counts are read after the accessor is
         // refreshed.
         gamePropertiesAccessor.Refresh();
+        careeid = gamePropertiesAccessor.Value.GetSelectedCareerId();
         GetBattlePlayData();
 
         // If no progress entry matched careeid, these strings keep their values from an earlier

@@ -6,8 +6,8 @@ public class GameSceneManager
     public const string SCENE_PATH_TEST = "Assets/Scenes/Test.unity";
     /// <summary>
     /// When the requested scene is already active, reuse the existing SceneController or create one
-    /// instead of reloading. Otherwise the scene is loaded by name and a new SceneController gets
-    /// T.
+    /// instead of reloading. Otherwise the scene is loaded by its path and a new SceneController,
+    /// kept across the load, gets T.
     /// </summary>
     public T LoadScene<T>(string scenePath ) where T : Component
     {
@@ -24,13 +24,12 @@ public class GameSceneManager
             // If the found SceneController has no T component, this returns null.
             return go1.GetComponent(typeof(T)) as T;
         }
-        Scene loadScene = SceneManager.GetSceneByPath(scenePath);
-        // GetSceneByPath only finds scenes that are already loaded, so the name here can be empty
-        // for a scene that has not been loaded yet.
-        SceneManager.LoadScene(loadScene.name);
+        // LoadScene takes either a scene's name or its path.
+        SceneManager.LoadScene(scenePath);
         // LoadScene takes effect at the end of the frame, so this object is created in the
-        // outgoing scene unless it is kept across the load.
+        // outgoing scene and is kept across the load.
         GameObject go = new GameObject("SceneController");
+        Object.DontDestroyOnLoad(go);
         return go.AddComponent(typeof(T)) as T;
     }
 }

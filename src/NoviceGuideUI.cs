@@ -60,8 +60,7 @@ public class NoviceGuideUI : QUIPanel {
         Image3.SetActive(false);
 
         LineImage.SetActive(true);
-        // Starts an endless restart loop on the hand; nothing in this class kills it, so each
-        // Enter adds another tween on the same transform.
+        // Starts an endless restart loop on the hand, in place of the one an earlier Enter started.
         ShowHandMove();
 
         leftNum = 0;
@@ -89,6 +88,7 @@ public class NoviceGuideUI : QUIPanel {
     private void ShowHandMove()
     {
         // DOMoveX works in world space, so -190 is a world x position, not a canvas offset.
+        HandImage.transform.DOKill();
         HandImage.transform.DOMoveX(-190, 1f).SetLoops(-1,LoopType.Restart);
     }
 

@@ -67,10 +67,6 @@ public class OrganicFarmRushUI :  QUIPanel {
 
         gamePropertiesAccessor = TestGameController.Instance.GetGameState.gamePropertiesAccessor;
 
-        // The career id is read once in Init; if the selection changes later, Enter still looks up
-        // the old career.
-        careeid = gamePropertiesAccessor.Value.GetSelectedCareerId();
-
         this.AddEventOnBtn(GoOnButton, OnClickGoOnButton);
     }
 
@@ -86,6 +82,7 @@ public class OrganicFarmRushUI :  QUIPanel {
         // Refresh before reading, so the boss choice and the counts reflect the latest saved
         // state.
         gamePropertiesAccessor.Refresh();
+        careeid = gamePropertiesAccessor.Value.GetSelectedCareerId();
         SetImageShow();
 
 

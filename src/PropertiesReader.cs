@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Wraps the loaded spreadsheet tables, each keyed by row id then by column header, and turns rows
@@ -466,7 +467,7 @@ public class PropertiesReader {
         }
         var value = table[key][property];
         // No trimming or fallback here, so an empty cell throws FormatException.
-        return float.Parse(value);
+        return float.Parse(value, CultureInfo.InvariantCulture);
     }
 
     private int[] ReadIntArrayFromTable(Dictionary<int, Dictionary<string, string>> table, int key, string property)
@@ -534,9 +535,8 @@ public class PropertiesReader {
         }
        
         string[] floatAndIntStrArr = value.Split(',');
-        // float.Parse uses the current culture, so a comma-decimal locale would read "0.3"
-        // differently.
-        float resultFloat = float.Parse(floatAndIntStrArr[0]);
+        // The tables write decimals with a dot, whatever the player's culture.
+        float resultFloat = float.Parse(floatAndIntStrArr[0], CultureInfo.InvariantCulture);
         int resultInt = int.Parse(floatAndIntStrArr[1]);
         return new KeyValuePair<float, int>(resultFloat, resultInt);
     }

@@ -176,15 +176,15 @@ public class QUISingleton : MonoSingleton<QUISingleton>
         T ui = null;
         if (isOpen)
         {
-            //1.创建一个临时队列
-            Queue<QUIPanel> _qTemp = new Queue<QUIPanel>();
+            //1.创建一个临时栈
+            Stack<QUIPanel> _qTemp = new Stack<QUIPanel>();
             QUIPanel temp = _stackAllPopup.Pop();
 
             // This loop ends only because isOpen proved a panel of type T is in the stack. Without
             // that, Pop would throw once the stack is empty.
             while (temp.GetType().Equals(typeof(T)) != true)
             {
-                _qTemp.Enqueue(temp);
+                _qTemp.Push(temp);
                 temp = _stackAllPopup.Pop();
             }
             //转换为当前的类型
@@ -192,7 +192,7 @@ public class QUISingleton : MonoSingleton<QUISingleton>
 
             while (_qTemp.Count > 0)
             {
-                _stackAllPopup.Push(_qTemp.Dequeue());
+                _stackAllPopup.Push(_qTemp.Pop());
             }
         }
         else
@@ -240,7 +240,7 @@ public class QUISingleton : MonoSingleton<QUISingleton>
     private IEnumerator LoadAllPrefab()
     {
         //1.获取有多少个Name
-        int lenth = 1;
+        int lenth = QUIName.AllPath.Count;
 
         string strPath = string.Empty;
 

@@ -13,15 +13,16 @@ public class RandomUtil {
         }
 
         List<T> results = new List<T>();
+        List<int> indexes = new List<int>();
 
-        // Selection is by equality, so with duplicate values in source fewer distinct items than
-        // count may exist and the loop would never finish.
+        // Selection is by index, so equal values in source are picked as separate items.
         while (results.Count < count)
         {
             int index = Random.Range(0, source.Count);
             T card = source[index];
-            if (!results.Contains(card))
+            if (!indexes.Contains(index))
             {
+				indexes.Add(index);
 				results.Add(card);
             }
         }

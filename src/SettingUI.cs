@@ -51,6 +51,7 @@ public class SettingUI : QUIPanel
         StartCoroutine(EnterAnimator());
         ButtonImage(isOpenMusic, MusicButtonImage);
         ButtonImage(isOpenEffect, EffectButtonImage);
+        isOpenLanguage = false;
         ChineseImage.gameObject.SetActive(false);
     }
 

@@ -12,10 +12,9 @@ public class TextUtil {
 
 		StringBuilder builder = new StringBuilder(source);
 
-		for (int i = 0;i < values.Length;i++)
+		for (int i = values.Length - 1;i >= 0;i--)
 		{
-			// Replacement runs from $0 upward, so with ten or more values "$10" is first hit by
-			// the "$1" pass.
+			// Replacement runs from the last value down, so "$10" is replaced before the "$1" pass.
 			builder.Replace("$" + i, values[i].ToString());
 		}
 

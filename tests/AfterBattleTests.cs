@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>After a battle: the win and its rewards, defeat, the last levels, and progress kept.</summary>
@@ -91,6 +92,22 @@ public class AfterBattleTests : GameSession
         Assert.NotNull(Find("GamingUI(Clone)"));
         Assert.Equal("1", Progress.completeBattle.battleId);
         Assert.Equal(0, Progress.completeBattle.subBattleIndex);
+    }
+
+    [Fact]
+    public void TheRewardPanelSwaysEachSlotOnceHoweverOftenItOpens()
+    {
+        Start();
+        CombatUI.cardGroupRewards.Add(6);
+        CombatUI.equipmentRewards.Add(1);
+        QUISingleton.Instance.OpenPanel<EquipmentRewardsUI>(ePanelType.Popup);
+        QUISingleton.Instance.ClosePopupPanel();
+        CombatUI.equipmentRewards.Clear();
+        QUISingleton.Instance.OpenPanel<EquipmentRewardsUI>(ePanelType.Popup);
+        CombatUI.cardGroupRewards.Clear();
+        Engine.Run(1);
+
+        Assert.Equal(1, DG.Tweening.DOTween.Kill(Find("Reward1").transform));
     }
 
     private static CareerGameProgress WithPlayData(CareerGameProgress progress, BattlePlayData data)

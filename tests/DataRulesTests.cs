@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -42,11 +44,27 @@ public class DataRulesTests
     public void ReaderTurnsCellsIntoListsPairsAndOptionalRows()
     {
         PropertiesReader reader = new PropertiesReader(Singleton<GameDateLoad>.Instance.LoadLanguage(gLanguageType.English));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo commaDecimals = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        commaDecimals.NumberFormat.NumberDecimalSeparator = ",";
+        commaDecimals.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = commaDecimals;
+        EquipmentProperties cape;
+        float[] chanceAndValue;
+        try
+        {
+            cape = reader.GetEquipmentProperties(2);
+            chanceAndValue = ArgumentParseUtil.ReadArgAsFloatArray("0.5,2");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(new[] { 0.5f, 2f }, chanceAndValue);
 
         BattleRewardProperties lastReward = reader.GetBattleRewardPropertiesByLevelId("6-1");
         Assert.Empty(lastReward.cardGroupRewards);
         Assert.Equal(new List<int> { 11 }, lastReward.equipmentRewards);
-        EquipmentProperties cape = reader.GetEquipmentProperties(2);
         Assert.Equal(0.3f, cape.doubtToAllChance);
         Assert.Equal(1, cape.doubtToAllRound);
         Assert.Equal(0, cape.actinoRecoverEnhanceValue);
@@ -58,5 +76,14 @@ public class DataRulesTests
         Assert.Equal(new[] { 1, 4, 5 }, deck.giftGroup.ConvertAll(g => g.id));
         Assert.Equal(new List<int> { 29, 30, 31, 25, 27 }, deck.primaryHandGroup[1].cards);
         Assert.Equal(16, reader.GetBattleProperties().Count);
+    }
+
+    [Fact]
+    public void RandomPicksTakeEqualEntriesAsSeparateItems()
+    {
+        Task<List<int>> pick = Task.Run(() => RandomUtil.RandomRange(new List<int> { 1, 1, 1, 2 }, 3));
+
+        Assert.True(pick.Wait(5000));
+        Assert.Equal(3, pick.Result.Count);
     }
 }

@@ -76,6 +76,19 @@ public class FrameworkTests : GameSession
     }
 
     [Fact]
+    public void LoadingAnotherSceneMakesItActiveAndKeepsItsNewController()
+    {
+        Start();
+
+        SceneBattleController controller = new GameSceneManager().LoadScene<SceneBattleController>(GameSceneManager.SCENE_PATH_TEST);
+        Engine.Frame();
+
+        Assert.Equal(GameSceneManager.SCENE_PATH_TEST, UnityEngine.SceneManagement.SceneManager.GetActiveScene().path);
+        Assert.True(controller != null);
+        Assert.Same(controller, new GameSceneManager().LoadScene<SceneBattleController>(GameSceneManager.SCENE_PATH_TEST));
+    }
+
+    [Fact]
     public void ClearingProgressLeavesOtherCareersAlone()
     {
         Start();
@@ -88,7 +101,10 @@ public class FrameworkTests : GameSession
             other.careerId = 2;
             other.ownedAttributeRewards = new List<int> { 4 };
             g.playerProperties.gameProgress.Add(other);
-            g.playerProperties.decks.Add(new CareerDeck { careerId = 2, giftGroup = 5 });
+            other.careerId = 3;
+            g.playerProperties.gameProgress.Add(other);
+            g.playerProperties.decks.Insert(0, new CareerDeck { careerId = 2, giftGroup = 5 });
+            g.playerProperties.decks[1] = new CareerDeck { careerId = 1, giftGroup = 4, armor = 1 };
             g.playerProperties.careerState.Add(new CareerState { careerId = 2, life = 7 });
             g.playerProperties.careerState[0] = new CareerState { careerId = 1, life = 4, reviveHasUsed = true };
             return g;
@@ -101,6 +117,8 @@ public class FrameworkTests : GameSession
         Assert.Equal("1", saved.GetCareerGameProgress(1).completeBattle.battleId);
         Assert.Equal(20, saved.GetCareerState(1).life);
         Assert.False(saved.GetCareerState(1).reviveHasUsed);
+        Assert.Equal(1, saved.GetCareerDeck(1).giftGroup);
+        Assert.Equal(0, saved.GetCareerDeck(1).armor);
         Assert.Equal("3-1", saved.GetCareerGameProgress(2).completeBattle.battleId);
         Assert.Equal(new List<int> { 4 }, saved.GetCareerGameProgress(2).ownedAttributeRewards);
         Assert.Equal(5, saved.GetCareerDeck(2).giftGroup);

@@ -80,5 +80,11 @@ namespace UnityEngine
         {
             World.Invoke(this, methodName, time);
         }
+
+        /// <summary>Drops this behaviour's pending calls of the named method.</summary>
+        public void CancelInvoke(string methodName)
+        {
+            World.CancelInvoke(this, methodName);
+        }
     }
 }

@@ -162,11 +162,6 @@ namespace UnityEngine.SceneManagement
             return active;
         }
 
-        public static Scene GetSceneByPath(string scenePath)
-        {
-            return scenePath == active.path ? active : new Scene { name = "", path = "" };
-        }
-
         /// <summary>Takes effect at the end of the frame, as in Unity.</summary>
         public static void LoadScene(string sceneName)
         {
