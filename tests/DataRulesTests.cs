@@ -79,11 +79,11 @@ public class DataRulesTests
     }
 
     [Fact]
-    public void RandomPicksTakeEqualEntriesAsSeparateItems()
+    public async Task RandomPicksTakeEqualEntriesAsSeparateItems()
     {
         Task<List<int>> pick = Task.Run(() => RandomUtil.RandomRange(new List<int> { 1, 1, 1, 2 }, 3));
 
-        Assert.True(pick.Wait(5000));
-        Assert.Equal(3, pick.Result.Count);
+        Assert.Same(pick, await Task.WhenAny(pick, Task.Delay(5000)));
+        Assert.Equal(3, (await pick).Count);
     }
 }
