@@ -71,9 +71,7 @@ public class BattleTests : GameSession
 
         card.gameObject.SetActive(false);
         goblin.ApplyAttributeEnhance(MonsterFeatureAttribute.Distance, 1);
-        List<Buff> buffs = new List<Buff> { new GiddyBuff(1), new DoubtingBuff(1), new PoisonBuff(1), new BleedingBuff(1), new BurningBuff(1, 1) };
-        buffs.ForEach(buff => buff.SetSource(BuffSourceType.PlayerCard, 1));
-        goblin.AddBuffs(buffs);
+        goblin.AddBuffs(new List<Buff> { Sourced(new GiddyBuff(1)), Sourced(new DoubtingBuff(1)), Sourced(new PoisonBuff(1)), Sourced(new BleedingBuff(1)), Sourced(new BurningBuff(1, 1)) });
         Assert.Equal(4, ActiveChildren(card.Find("Card/HorBuff")));
         Assert.Equal(2, ActiveChildren(card.Find("Card/VerBuff")));
     }
@@ -101,9 +99,7 @@ public class BattleTests : GameSession
         OpenMap();
         Run("click Go1-1", "wait 8");
         NewMonsterCard goblin = Battle.MonsterCards.battleground[0];
-        Buff giddy = new GiddyBuff(1);
-        giddy.SetSource(BuffSourceType.PlayerCard, 1);
-        goblin.AddBuffs(new List<Buff> { giddy });
+        goblin.AddBuffs(new List<Buff> { Sourced(new GiddyBuff(1)) });
         Run("drag " + HandCard("拳击") + " Pos2");
 
         Assert.Equal(3, MonsterLife("Pos2"));

@@ -234,6 +234,15 @@ public abstract class GameSession : IDisposable
         return monster;
     }
 
+    private static int sources;
+
+    /// <summary>Gives the buff a source of its own, as a played card would.</summary>
+    protected static Buff Sourced(Buff buff)
+    {
+        buff.SetSource(BuffSourceType.PlayerCard, ++sources);
+        return buff;
+    }
+
     /// <summary>Collects the arguments of a battle event while the test runs.</summary>
     protected static List<EventArgs> Listen(BattleEvent battleEvent)
     {
@@ -319,14 +328,5 @@ public abstract class BattleRules : GameSession
     {
         Start();
         battle = LoadBattle("1", 1);
-    }
-
-    private static int sources;
-
-    /// <summary>Gives the buff a source of its own, as a played card would.</summary>
-    protected static Buff Sourced(Buff buff)
-    {
-        buff.SetSource(BuffSourceType.PlayerCard, ++sources);
-        return buff;
     }
 }
