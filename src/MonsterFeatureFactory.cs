@@ -74,7 +74,7 @@ public class MonsterFeatureFactory
 			case MonsterFeatureType.Aura:
 				return new MonsterFeatureAuraReleaser(ArgumentParseUtil.ReadArgAsIntArray(args));
 			case MonsterFeatureType.Rage:
-				return new MonsterFeatureRange(ArgumentParseUtil.ReadArgAsIntArray(args));
+				return new MonsterFeatureRage(ArgumentParseUtil.ReadArgAsIntArray(args));
 			case MonsterFeatureType.DeathCallUp:
 				return new MonsterFeatureDeathCallUp(ArgumentParseUtil.ReadArgAsInt(args));
 			case MonsterFeatureType.CallUp:

@@ -4,12 +4,12 @@ using UnityEngine;
 /// Rage: the first time life drops below thresholdLife, applies a single attribute bonus and then
 /// removes itself.
 /// </summary>
-public class MonsterFeatureRange : MonsterFeature
+public class MonsterFeatureRage : MonsterFeature
 {
 	public readonly int thresholdLife;
 	public readonly MonsterFeatureAttribute enhanceAttribute;
 	public readonly int enhanceValue;
-	public MonsterFeatureRange(int thresholdLife, int enhanceValue, MonsterFeatureAttribute enhanceAttribute) : base(MonsterFeatureType.Rage, MonsterFeatureFireStage.Instant)
+	public MonsterFeatureRage(int thresholdLife, int enhanceValue, MonsterFeatureAttribute enhanceAttribute) : base(MonsterFeatureType.Rage, MonsterFeatureFireStage.Instant)
 	{
 		this.thresholdLife = thresholdLife;
 		this.enhanceAttribute = enhanceAttribute;
@@ -19,7 +19,7 @@ public class MonsterFeatureRange : MonsterFeature
 	/// <summary>
 	/// Args are (thresholdLife, enhanceValue, attribute as int).
 	/// </summary>
-	public MonsterFeatureRange(int[] args) : this(args[0], args[1], (MonsterFeatureAttribute)args[2])
+	public MonsterFeatureRage(int[] args) : this(args[0], args[1], (MonsterFeatureAttribute)args[2])
 	{
 
 	}
