@@ -4,13 +4,13 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// 瞄准箭头：从卡牌出发，箭头跟随手指。箭头头部带触发碰撞体，进入怪物卡时选中它，离开时取消选中，
-/// 离开任何碰撞体都以 "ArrayManage" 交给拖拽中的卡牌处理。
+/// 离开任何碰撞体都以 "ArrowManager" 交给拖拽中的卡牌处理。
 /// </summary>
 public class ArrowManager : MonoSingleton<ArrowManager>
 {
     private BoxCollider2D arrowHead;
     private Action<string, Collider2D> collisionExitTriggerHandler;
-    private MonsterCardController targetMasterCard;
+    private MonsterCardController targetMonsterCard;
 
     private void Awake()
     {
@@ -36,7 +36,7 @@ public class ArrowManager : MonoSingleton<ArrowManager>
     /// </summary>
     public void OnBeginDrag(Vector3 startPosition)
     {
-        targetMasterCard = null;
+        targetMonsterCard = null;
         transform.position = startPosition;
         arrowHead.enabled = true;
     }
@@ -56,9 +56,9 @@ public class ArrowManager : MonoSingleton<ArrowManager>
         transform.position = eventData.position;
     }
 
-    public MonsterCardController GetTargetMasterCard()
+    public MonsterCardController GetTargetMonsterCard()
     {
-        return targetMasterCard;
+        return targetMonsterCard;
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public class ArrowManager : MonoSingleton<ArrowManager>
     public void OnEndDrag(PointerEventData eventData)
     {
         arrowHead.enabled = false;
-        targetMasterCard = null;
+        targetMonsterCard = null;
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -75,7 +75,7 @@ public class ArrowManager : MonoSingleton<ArrowManager>
         MonsterCardController monsterCard = collision.GetComponent<MonsterCardController>();
         if (arrowHead.enabled && monsterCard != null)
         {
-            targetMasterCard = monsterCard;
+            targetMonsterCard = monsterCard;
             monsterCard.ShowInArrowSelected();
         }
     }
@@ -87,14 +87,14 @@ public class ArrowManager : MonoSingleton<ArrowManager>
             return;
         }
         MonsterCardController monsterCard = collision.GetComponent<MonsterCardController>();
-        if (monsterCard != null && monsterCard == targetMasterCard)
+        if (monsterCard != null && monsterCard == targetMonsterCard)
         {
-            targetMasterCard = null;
+            targetMonsterCard = null;
             monsterCard.CancelArrowSelected();
         }
         if (collisionExitTriggerHandler != null)
         {
-            collisionExitTriggerHandler("ArrayManage", collision);
+            collisionExitTriggerHandler("ArrowManager", collision);
         }
     }
 }

@@ -9,7 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerDownHandler, IPointerUpHandler
 {
-    private const string COLLISION_NAME_MASTER_ATTACK = "AttackTrigger";
+    private const string COLLISION_NAME_MONSTER_ATTACK = "AttackTrigger";
     private const string COLLISION_NAME_DISCARD = "Discard";
     private PlayerCardController playerCardController;
 
@@ -186,7 +186,7 @@ public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     private void HandleTriggerEnter(string from, Collider2D collision)
     {
-        if (from == "PlayerCardTrigger" && collision.name == COLLISION_NAME_MASTER_ATTACK)
+        if (from == "PlayerCardTrigger" && collision.name == COLLISION_NAME_MONSTER_ATTACK)
         {
             if (!isDragEnd)
             {
@@ -218,11 +218,11 @@ public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler
     {
         // This exit arrives from ArrowManager through OnBeginDrag. When the arrow leaves the
         // attack area, the whole drag is cancelled.
-        if (from == "ArrayManage" && collision.name == COLLISION_NAME_MASTER_ATTACK)
+        if (from == "ArrowManager" && collision.name == COLLISION_NAME_MONSTER_ATTACK)
         {
             CancelDrag();
         }
-        if (from == "PlayerCardTrigger" && collision.name == COLLISION_NAME_MASTER_ATTACK)
+        if (from == "PlayerCardTrigger" && collision.name == COLLISION_NAME_MONSTER_ATTACK)
         {
             // While the arrow is aiming, the card leaves the trigger as it returns to its slot, so
             // the armed state must stay.
@@ -345,18 +345,18 @@ public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler
             CancelDrag();
             return;
         }
-        MonsterCardController targetMasterCard = MonoSingleton<ArrowManager>.Instance.GetTargetMasterCard();
-        if (willDrawLine && targetMasterCard == null)
+        MonsterCardController targetMonsterCard = MonoSingleton<ArrowManager>.Instance.GetTargetMonsterCard();
+        if (willDrawLine && targetMonsterCard == null)
         {
             CancelDrag();
             return;
         }
-        if (targetMasterCard != null)
+        if (targetMonsterCard != null)
         {
             CancelDrag();
-            targetMasterCard.CancelArrowSelected();
+            targetMonsterCard.CancelArrowSelected();
             // A distance above 0 means the target is out of reach for short-range cards of these types.
-            if (targetMasterCard.GetDistance() > 0 && playerCardHitRangeType == PlayerCardHitRangeType.Short)
+            if (targetMonsterCard.GetDistance() > 0 && playerCardHitRangeType == PlayerCardHitRangeType.Short)
             {
                 if (playerCardType == PlayerCardType.Attack || playerCardType == PlayerCardType.Defence || playerCardType == PlayerCardType.Special)
                 {
@@ -368,11 +368,11 @@ public class PlayerCardMovement : MonoBehaviour, IBeginDragHandler, IDragHandler
             }
             if (inDefenceStage)
             {
-                playerCardController.Defence(targetMasterCard.InstanceId);
+                playerCardController.Defence(targetMonsterCard.InstanceId);
             }
             else
             {
-                playerCardController.Attack(targetMasterCard.InstanceId);
+                playerCardController.Attack(targetMonsterCard.InstanceId);
             }
         }
         else

@@ -57,22 +57,22 @@ public class FrameworkTests : GameSession
         Engine.Frame();
         arrow.OnDrag(new PointerEventData { position = goblin.transform.position });
         Engine.Run(0.5f);
-        Assert.Same(goblin, arrow.GetTargetMasterCard());
+        Assert.Same(goblin, arrow.GetTargetMonsterCard());
         Assert.Equal(1.1f, goblin.transform.localScale.x, 3);
 
         arrow.OnDrag(new PointerEventData { position = Vector2.zero });
         Engine.Run(0.5f);
-        Assert.Null(arrow.GetTargetMasterCard());
+        Assert.Null(arrow.GetTargetMonsterCard());
         Assert.Equal(1f, goblin.transform.localScale.x, 3);
-        Assert.Equal(new[] { "ArrayManage MonsterCard(Clone)" }, exits);
+        Assert.Equal(new[] { "ArrowManager MonsterCard(Clone)" }, exits);
 
         arrow.OnDrag(new PointerEventData { position = new Vector2(0, -500) });
         Engine.Frame();
-        Assert.Equal("ArrayManage AttackTrigger", exits[1]);
+        Assert.Equal("ArrowManager AttackTrigger", exits[1]);
         arrow.OnEndDrag(null);
         arrow.OnDrag(new PointerEventData { position = goblin.transform.position });
         Engine.Run(0.5f);
-        Assert.Null(arrow.GetTargetMasterCard());
+        Assert.Null(arrow.GetTargetMonsterCard());
     }
 
     [Fact]
