@@ -152,15 +152,15 @@ public class MonsterCardController : MonoBehaviour
 			}
 		});
 
-		Tweener item = transform.DOScale(distTransform.localScale * 1.08f, animDuration2).SetEase(Ease.OutBack).OnComplete(delegate
+		Tweener tweenerScaleUp = transform.DOScale(distTransform.localScale * 1.08f, animDuration2).SetEase(Ease.OutBack).OnComplete(delegate
 		{
 			UpdateUI();
 		});
 
-		Tweener item2 = transform.DOScale(localScale, animDuration3).SetEase(Ease.OutBack);
+		Tweener tweenerScaleBack = transform.DOScale(localScale, animDuration3).SetEase(Ease.OutBack);
 		sequence.Append(tweenerDoScale)
-			.Append(item)
-			.Append(item2).OnComplete(delegate()
+			.Append(tweenerScaleUp)
+			.Append(tweenerScaleBack).OnComplete(delegate()
 			{
 				IsShowInArrowSeleted = false;
         });
@@ -276,7 +276,6 @@ public class MonsterCardController : MonoBehaviour
 			monsterCard.ConsumeSelfDoubleHits();
 		}
 		float duration = 0.2f;
-		float num = base.transform.localPosition.y;
 		InAttack = true;
 		//然后该怪物变大，执行怪物前进到准备屏
 		transform.DOScale(1.1f, duration).OnComplete(delegate
@@ -393,10 +392,10 @@ public class MonsterCardController : MonoBehaviour
 			list.Add(slowingBuff);
 			AddBuffs(list);
 		}
-		List<MonsterFeature> list2 = MonsterFeatureFactory.CreateAll(monsterCard.Properties.monsterFeatureDefine);
-		if (list2.Count > 0)
+		List<MonsterFeature> features = MonsterFeatureFactory.CreateAll(monsterCard.Properties.monsterFeatureDefine);
+		if (features.Count > 0)
 		{
-			monsterCard.featureManager.AddFeatures(list2);
+			monsterCard.featureManager.AddFeatures(features);
 		}
 	}
 
@@ -406,8 +405,7 @@ public class MonsterCardController : MonoBehaviour
         //当前怪物攻击时的特性，特性效果可以加多个
 
         //该特性的方法
-        float result = monsterCard.featureManager.FeatureEffect();
-        return result;
+        return monsterCard.featureManager.FeatureEffect();
 	}
 
 	public void AfterBeAttacked(PlayerCardUsePayload playerAttackPayload)

@@ -78,8 +78,7 @@ public class NewMonsterCard : MonsterFeatureTaker
     /// </summary>
     public void InitWithId(MonsterBattleProperties config, GameState.GameAssetsAccessor gameAssetsAccessor)
     {
-        MonsterCardProperties _properties = gameAssetsAccessor.Value.GetMonsterCardProperties(config.cardId);
-        DefaultProperties = _properties;
+        DefaultProperties = gameAssetsAccessor.Value.GetMonsterCardProperties(config.cardId);
         Properties = DefaultProperties;
         this.position = config.position;
         buffManager.Reset();
@@ -608,8 +607,7 @@ public class NewMonsterCard : MonsterFeatureTaker
             return null;
         }
         int randomedIndex = UnityEngine.Random.Range(0, hurtMonsterCards.Count);
-        var r = hurtMonsterCards[randomedIndex];
-        return r;
+        return hurtMonsterCards[randomedIndex];
     }
 
     public override List<MonsterFeatureTaker> GetSurroundMonsterCards()

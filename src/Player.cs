@@ -473,10 +473,9 @@ public class Player : PlayerBuffTaker {
         // Each monster gets its own one-item list holding the same Buff instance.
         var monserCards = monsterCardAccessor.GetAllMonserCardsInBattleground();
         foreach(var monserCard in monserCards) {
-            var tempCard = monserCard;
             List<Buff> buffs = new List<Buff>();
             buffs.Add(buff);
-            tempCard.AddBuffs(buffs);
+            monserCard.AddBuffs(buffs);
         }
     }
 }

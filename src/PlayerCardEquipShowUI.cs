@@ -78,10 +78,10 @@ public class PlayerCardEquipShowUI : MonoBehaviour {
         if (playerCardProperties.equipmentDescription != null) {
             // Descriptions hold a literal backslash-n; turning it into a real newline lets the
             // text break over lines. A null description is kept as null.
-            specialRuleDescription = playerCardProperties.equipmentDescription.Replace(("\\n"), ("\n"));
+            specialRuleDescription = playerCardProperties.equipmentDescription.Replace("\\n", "\n");
         }
         if (playerCardProperties.equipmentDoubleHitDescription != null) {
-            specialRuleDoubleHitDescription = playerCardProperties.equipmentDoubleHitDescription.Replace(("\\n"), ("\n"));
+            specialRuleDoubleHitDescription = playerCardProperties.equipmentDoubleHitDescription.Replace("\\n", "\n");
         }
         if (playerCardProperties.equipmentLethalDescription != null) {
             specialRuleLethalDescription = playerCardProperties.equipmentLethalDescription.Replace("\\n", "\n");

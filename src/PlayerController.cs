@@ -283,7 +283,7 @@ public class PlayerController : MonoBehaviour
         {
             //如果是攻击牌
             payload.attack = player.playerCardPropertiesModify.GetAttack(playerCard);
-            payload.cripplingBlows = player.playerCardPropertiesModify.GetCripplingBlows(playerCard); ;
+            payload.cripplingBlows = player.playerCardPropertiesModify.GetCripplingBlows(playerCard);
             payload.damageEnhanceOnTargetInDoubt = player.State.damageEnhanceOnTargetInDoubt;
             // This adds the player's doubt rounds to the doubt rounds of an attack card. The
             // resulting value then controls whether the doubting buff near the end of this method
@@ -293,7 +293,7 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            payload.attack = playerCardProperties.attack; ;
+            payload.attack = playerCardProperties.attack;
             payload.cripplingBlows = playerCardProperties.cripplingBlows;
         }
 

@@ -199,8 +199,7 @@ public class PlayerShowUI : MonoBehaviour
                 BuffIcon.gameObject.SetActive(true);
                 BuffIcon.GetComponent<Image>().sprite = Resources.Load<Sprite>(BuffPath.ReturnBuffImagePath(buff.Properties.type));
                 Text BuffRound = BuffIcon.GetChild(0).GetComponent<Text>();
-                BuffProperties buffproperty = buff.Properties;
-                BuffRound.text = buffproperty.lastRounds.ToString();
+                BuffRound.text = buff.Properties.lastRounds.ToString();
                 StartCoroutine(BuffAppear(BuffIcon));
                 return;
             }

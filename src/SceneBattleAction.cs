@@ -72,8 +72,7 @@ public class SceneBattleAction:MonoBehaviour {
 		}
 
 		// This is a fixed wait that does not depend on how many cards were placed.
-		float totalTimer = 0.1f; 
-		return totalTimer;
+		return 0.1f;
 	}
 
 	/// <summary>
@@ -172,17 +171,13 @@ public class SceneBattleAction:MonoBehaviour {
 	}
 
 	public float AnimDropHandCard(PlayerCard card) {
-		float timer = 0.0f;
 		var controller = playerCardControllersDict[card.InstanceId];
-		timer = controller.AnimDropCard(handCardDropPosition);
-		return timer;
+		return controller.AnimDropCard(handCardDropPosition);
 	}
 
 	public float DoAnimDropHandCard(PlayerCard card) {
-		float timer = 0.0f;
 		var controller = playerCardControllersDict[card.InstanceId];
-		timer = controller.DoAnimDropCard(handCardDropPosition);
-		return timer;
+		return controller.DoAnimDropCard(handCardDropPosition);
 	}
 
 	//初始化的时候创建的卡牌是第一种，在exchange或者auto的情况下需要通过到牌库抽一张卡牌放到相应的页面上
@@ -198,13 +193,13 @@ public class SceneBattleAction:MonoBehaviour {
 	public void DiscardHandCardsForRedraw(List<PlayerCard> cards) {
 		// All controllers are looked up first, so an unknown id throws before any card is
 		// discarded.
-		List<PlayerCardController> pcs = new List<PlayerCardController>();
+		List<PlayerCardController> controllers = new List<PlayerCardController>();
 		foreach (PlayerCard card in cards) {
 			var controller = playerCardControllersDict[card.InstanceId];
-			pcs.Add(controller);
+			controllers.Add(controller);
 		}
-		foreach(var pc in pcs) {
-			pc.CardBeDicardDirectly();
+		foreach(var controller in controllers) {
+			controller.CardBeDicardDirectly();
 		}
 	}
 
