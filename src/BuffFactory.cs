@@ -83,18 +83,18 @@ public class BuffFactory {
 		string buffName = null, buffArgs = null;
 		// Only the first '(' and first ')' are used, e.g. "伺机待发(2)" gives name "伺机待发" and args
 		// "2"; text after ')' is ignored.
-		int j = buffDefine.IndexOf('(');
-		int endJ = buffDefine.IndexOf(')');
-		if (j < 0) {
+		int lpIndex = buffDefine.IndexOf('(');
+		int rpIndex = buffDefine.IndexOf(')');
+		if (lpIndex < 0) {
 			buffName = buffDefine;
 		} else {
 			// An opening parenthesis with no closing one is a format error and throws, unlike an
 			// unknown name, which returns null.
-			if (endJ < 0) {
+			if (rpIndex < 0) {
 				throw new Exception("buff定义格式错误");
 			}
-			buffName = buffDefine.Substring(0, j);
-			buffArgs = buffDefine.Substring(j + 1, endJ - j - 1);
+			buffName = buffDefine.Substring(0, lpIndex);
+			buffArgs = buffDefine.Substring(lpIndex + 1, rpIndex - lpIndex - 1);
 		}
 		BuffType buffType = GetBuffTypeByName(buffName);
 		return Create(new BuffProperties(buffType, lastRounds), buffArgs);

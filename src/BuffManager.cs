@@ -305,7 +305,7 @@ public class BuffManager
     /// </summary>
     public void ClearDebuff()
     {
-        List<Buff> bs = new List<Buff>();
+        List<Buff> remainingBuffs = new List<Buff>();
         foreach (var buff in buffs)
         {
             if (buff.enhanceType==BuffEnhanceType.Debuff)
@@ -314,11 +314,11 @@ public class BuffManager
             }
             else
             {
-                bs.Add(buff);
+                remainingBuffs.Add(buff);
             }
         }
 
-        buffs = bs;
+        buffs = remainingBuffs;
     }
 
     /// <summary>

@@ -43,27 +43,27 @@ public class MonsterFeatureHealing : MonsterFeature
 		if (roundsPassed == intervalRounds)
 		{
 			roundsPassed = 0;
-			var ownerHpIsNotMax = taker.RandomGetHurtMonsterInBattleground();
+			var hurtMonster = taker.RandomGetHurtMonsterInBattleground();
 			// With no injured monster the cycle still resets and counts this round, so the next
 			// check comes a whole interval later.
-			if (ownerHpIsNotMax == null)
+			if (hurtMonster == null)
 			{
 				roundsPassed++;
 				return 0;
 			}
-			ownerHpIsNotMax.ApplyAttributeEnhance(MonsterFeatureAttribute.Life, lifeRecover);
-			ownerHpIsNotMax.ApplyAttributeEnhance(enhanceAttribute, enhanceValue);
+			hurtMonster.ApplyAttributeEnhance(MonsterFeatureAttribute.Life, lifeRecover);
+			hurtMonster.ApplyAttributeEnhance(enhanceAttribute, enhanceValue);
 			if (roundsPassed == 0)
 			{
-				FeatureEffectEvent data1 = new FeatureEffectEvent(taker.GetMonsterCardInstanceId(), this.type, 1.2f);
-				Singleton<QEventSingleton>.Instance.RunEvent(EventName.MonsterFeatureInit, null, data1);
+				FeatureEffectEvent data = new FeatureEffectEvent(taker.GetMonsterCardInstanceId(), this.type, 1.2f);
+				Singleton<QEventSingleton>.Instance.RunEvent(EventName.MonsterFeatureInit, null, data);
 			}
 			// Zero or negative giddyRounds adds no giddy buff.
 			if (giddyRounds > 0)
 			{
 				GiddyBuff giddyBuff = new GiddyBuff(giddyRounds);
 				giddyBuff.SetSource(BuffSourceType.MonsterCard, taker.GetMonsterCardInstanceId());
-				ownerHpIsNotMax.AddBuffs(new List<Buff>() { giddyBuff });
+				hurtMonster.AddBuffs(new List<Buff>() { giddyBuff });
 			}
 		}
 		roundsPassed++;

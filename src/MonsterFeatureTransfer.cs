@@ -45,7 +45,7 @@ public class MonsterFeatureTransfer : MonsterFeature {
         if (roundsPassed == intervalRounds) {
             roundsPassed = 0;
 
-            float chanceForHalf = 1.1f;
+            float duration = 1.1f;
             // The counter is already reset when the source card is missing, so that firing is used
             // up without a transfer and returns 0.
             if (!taker.HasMonsterInBattleground(monsterCardIdTransferFrom)) {
@@ -62,7 +62,7 @@ public class MonsterFeatureTransfer : MonsterFeature {
             Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.MonsterTransfer.ToString(), null, args);
 
             roundsPassed++;
-            return chanceForHalf;
+            return duration;
         } else {
             roundsPassed++;
             return 0;

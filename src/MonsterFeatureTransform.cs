@@ -40,7 +40,7 @@ public class MonsterFeatureTransform : MonsterFeature {
         if (roundsPassed == intervalRounds) {
             roundsPassed = 0;
 
-            float chanceForHalf = 1.1f;
+            float duration = 1.1f;
             // The taker's own instance id is the transform source; the transfer-from slot in the
             // args is passed as 0.
             int monsterCardIdTransformFrom = taker.GetMonsterCardInstanceId();
@@ -55,7 +55,7 @@ public class MonsterFeatureTransform : MonsterFeature {
             Singleton<QEventSingleton>.Instance.RunEvent(BattleEvent.MonsterTransform.ToString(), null, args);
 
             roundsPassed++;
-            return chanceForHalf;
+            return duration;
         } else {
             roundsPassed++;
             return 0;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class PlayerEffectFactory {
 
     // 技能名字与Id的对应字典
-    static private Dictionary<string, int> ce;
+    static private Dictionary<string, int> effectIdsByName;
 
     /// <summary>
     /// 用技能定义字符串创建技能对象

@@ -144,9 +144,9 @@ public class SceneBattle
 
         // Hands the accessor to the enemies of every wave, not only the first, so cards brought in
         // later by PrepareNewBattle can already find their neighbours.
-        foreach (List<NewMonsterCard> card in MonsterCards.allEnemies)
+        foreach (List<NewMonsterCard> enemyGroup in MonsterCards.allEnemies)
         {
-            foreach (NewMonsterCard monsterCard in card)
+            foreach (NewMonsterCard monsterCard in enemyGroup)
             {
                 monsterCard.SetMonsterCardAccessor(MonsterAccessor);
             }

@@ -327,69 +327,69 @@ public class SceneBattleController : MonoBehaviour
         // The payload is copied to a local and the field is cleared at once. A later attack then
         // cannot see this one's data. This stage is only entered from PlayerInAction, after
         // PlayerAttack has stored the payload.
-        PlayerCardUsePayload _playerAttackPayload = this._playerAttackPayload;
+        PlayerCardUsePayload playerAttackPayload = this._playerAttackPayload;
         this._playerAttackPayload = null;
-        if (_playerAttackPayload.monserThorns > 0)
+        if (playerAttackPayload.monserThorns > 0)
         {
-            playerController.TakeMonserThorns(_playerAttackPayload.monserThorns);
+            playerController.TakeMonserThorns(playerAttackPayload.monserThorns);
         }
 
         float duration = sceneBattleAction.CheckMonsterAlive(sceneBattle.MonsterCards.battleground);
         yield return new WaitForSeconds(duration);
 
-        sceneBattleAction.AddBuffsToMonster(_playerAttackPayload.buffsToMonster, _playerAttackPayload.effectedMonsterCardIds);
-        playerController.AddBuffs(_playerAttackPayload.buffsToPlayer);
+        sceneBattleAction.AddBuffsToMonster(playerAttackPayload.buffsToMonster, playerAttackPayload.effectedMonsterCardIds);
+        playerController.AddBuffs(playerAttackPayload.buffsToPlayer);
         //处理buff的顺序很重要，时间点很重要。先加上buff，才好后续处理
-        if (_playerAttackPayload.clearDebuff)
+        if (playerAttackPayload.clearDebuff)
         {
             playerController.ClearDebuff();
         }
-        if (_playerAttackPayload.lifeRecover > 0)
+        if (playerAttackPayload.lifeRecover > 0)
         {
-            playerController.RecoveLife(_playerAttackPayload.lifeRecover);
+            playerController.RecoveLife(playerAttackPayload.lifeRecover);
         }
-        if (_playerAttackPayload.actionRecover > 0)
+        if (playerAttackPayload.actionRecover > 0)
         {
-            playerController.RecoveAction(_playerAttackPayload.actionRecover);
+            playerController.RecoveAction(playerAttackPayload.actionRecover);
         }
-        if (_playerAttackPayload.hiddenRecover > 0)
+        if (playerAttackPayload.hiddenRecover > 0)
         {
-            playerController.RecoveHidden(_playerAttackPayload.hiddenRecover);
+            playerController.RecoveHidden(playerAttackPayload.hiddenRecover);
         }
-        if (_playerAttackPayload.atrocityRecover > 0)
+        if (playerAttackPayload.atrocityRecover > 0)
         {
-            playerController.RecoveAtrocity(_playerAttackPayload.atrocityRecover);
+            playerController.RecoveAtrocity(playerAttackPayload.atrocityRecover);
         }
-        if (_playerAttackPayload.drawCards>0)
+        if (playerAttackPayload.drawCards>0)
         {
-            yield return PlayerDrawMultipleCards(_playerAttackPayload.drawCards, true);
+            yield return PlayerDrawMultipleCards(playerAttackPayload.drawCards, true);
         }
         // CheckMonsterAlive returns a non-zero duration when a death animation plays. That is the
         // signal for the lethal-only rewards below.
         if (duration>0)
         {
             //怪物死亡之后的奖励
-            if (_playerAttackPayload.lifeRecoverByLethal > 0)
+            if (playerAttackPayload.lifeRecoverByLethal > 0)
             {
-                playerController.RecoveLife(_playerAttackPayload.lifeRecoverByLethal);
+                playerController.RecoveLife(playerAttackPayload.lifeRecoverByLethal);
             }
-            if (_playerAttackPayload.drawCardsByLethal > 0)
+            if (playerAttackPayload.drawCardsByLethal > 0)
             {
-                yield return PlayerDrawMultipleCards(_playerAttackPayload.drawCardsByLethal, true);
+                yield return PlayerDrawMultipleCards(playerAttackPayload.drawCardsByLethal, true);
             }
-            if (_playerAttackPayload.atrocityRecoverByLethal > 0)
+            if (playerAttackPayload.atrocityRecoverByLethal > 0)
             {
-                playerController.RecoveAtrocity(_playerAttackPayload.atrocityRecoverByLethal);
+                playerController.RecoveAtrocity(playerAttackPayload.atrocityRecoverByLethal);
             }
         }
 
         // Only attack cards trigger the monsters' after-attack reaction.
-        if (_playerAttackPayload.isAttackCard)
+        if (playerAttackPayload.isAttackCard)
         {
-            sceneBattleAction.AfterMonsterBeAttacked(_playerAttackPayload, _playerAttackPayload.effectedMonsterCardIds);
+            sceneBattleAction.AfterMonsterBeAttacked(playerAttackPayload, playerAttackPayload.effectedMonsterCardIds);
         }
 
-        playerController.AfterCardUse(_playerAttackPayload);
+        playerController.AfterCardUse(playerAttackPayload);
 
         yield return sceneBattleAction.UpdateShowAllHandCards(sceneBattle.PlayerCards.hand);
 
@@ -434,12 +434,12 @@ public class SceneBattleController : MonoBehaviour
 
         // Same take-and-clear pattern as the attack payload. The defence payload is null when the
         // player skipped defence or had no usable card.
-        PlayerCardUsePayload _playerDefencePayload = this._playerDefencePayload;
+        PlayerCardUsePayload playerDefencePayload = this._playerDefencePayload;
         this._playerDefencePayload = null;
         MonsterAttackPayload attackPayload = null;
-        if (_playerDefencePayload != null)
+        if (playerDefencePayload != null)
         {
-            sceneBattleAction.AddBuffsToMonster(_playerDefencePayload.buffsToMonster, _playerDefencePayload.effectedMonsterCardIds);
+            sceneBattleAction.AddBuffsToMonster(playerDefencePayload.buffsToMonster, playerDefencePayload.effectedMonsterCardIds);
         }
 
         bool canSettleAttack;
@@ -458,7 +458,7 @@ public class SceneBattleController : MonoBehaviour
             // On a damage-transfer defence the monster's attack plays first. Its attack value is
             // then copied into the defence payload and dealt back to the targets recorded in
             // PlayerDefence.
-            if (_playerDefencePayload != null && _playerDefencePayload.willTransferDamage == true)
+            if (playerDefencePayload != null && playerDefencePayload.willTransferDamage == true)
             {
                 attackPayload = sceneBattleAction.MonsterCardAttackBack(monsterCard,_monsterSpecialAttackPayload, false);
                 // The special-attack payload is consumed here, so the next normal attack passes
@@ -466,8 +466,8 @@ public class SceneBattleController : MonoBehaviour
                 _monsterSpecialAttackPayload = null;
                 yield return new WaitForSeconds(attackPayload.animDuration+0.1f);
 
-                _playerDefencePayload.attack = attackPayload.attack;
-                float animDuration = sceneBattleAction.MonsterBeDefenceAttacked(_playerDefencePayload, _playerDefencePayload.effectedMonsterCardIds);
+                playerDefencePayload.attack = attackPayload.attack;
+                float animDuration = sceneBattleAction.MonsterBeDefenceAttacked(playerDefencePayload, playerDefencePayload.effectedMonsterCardIds);
                 yield return new WaitForSeconds(animDuration);
             }
             else
@@ -496,7 +496,7 @@ public class SceneBattleController : MonoBehaviour
         // settled.
         if (canSettleAttack)
         {
-            float animDuration = playerController.TakeAttack(attackPayload, _playerDefencePayload);
+            float animDuration = playerController.TakeAttack(attackPayload, playerDefencePayload);
             yield return new WaitForSeconds(animDuration);
 
             if (attackPayload.damageInflict > 0)
@@ -516,38 +516,38 @@ public class SceneBattleController : MonoBehaviour
 
         // Defence-card rewards are applied after the monster's hit, so healing and draws come
         // after the damage.
-        if (_playerDefencePayload != null)
+        if (playerDefencePayload != null)
         {
-            playerController.AddBuffs(_playerDefencePayload.buffsToPlayer);
-            if (_playerDefencePayload.clearDebuff)
+            playerController.AddBuffs(playerDefencePayload.buffsToPlayer);
+            if (playerDefencePayload.clearDebuff)
             {
                 playerController.ClearDebuff();
             }
-            if (_playerDefencePayload.lifeRecover > 0)
+            if (playerDefencePayload.lifeRecover > 0)
             {
-                playerController.RecoveLife(_playerDefencePayload.lifeRecover);
+                playerController.RecoveLife(playerDefencePayload.lifeRecover);
             }
-            if (_playerDefencePayload.actionRecover > 0)
+            if (playerDefencePayload.actionRecover > 0)
             {
-                playerController.RecoveAction(_playerDefencePayload.actionRecover);
+                playerController.RecoveAction(playerDefencePayload.actionRecover);
             }
-            if (_playerDefencePayload.hiddenRecover > 0)
+            if (playerDefencePayload.hiddenRecover > 0)
             {
-                playerController.RecoveHidden(_playerDefencePayload.hiddenRecover);
+                playerController.RecoveHidden(playerDefencePayload.hiddenRecover);
             }
-            if (_playerDefencePayload.atrocityRecover > 0)
+            if (playerDefencePayload.atrocityRecover > 0)
             {
-                playerController.RecoveAtrocity(_playerDefencePayload.atrocityRecover);
+                playerController.RecoveAtrocity(playerDefencePayload.atrocityRecover);
             }
-            if (_playerDefencePayload.drawCards > 0)
+            if (playerDefencePayload.drawCards > 0)
             {
-                yield return PlayerDrawMultipleCards(_playerDefencePayload.drawCards, true);
+                yield return PlayerDrawMultipleCards(playerDefencePayload.drawCards, true);
             }
-            if (_playerDefencePayload.isAttackCard)
+            if (playerDefencePayload.isAttackCard)
             {
-                sceneBattleAction.AfterMonsterBeAttacked(_playerDefencePayload, _playerDefencePayload.effectedMonsterCardIds);
+                sceneBattleAction.AfterMonsterBeAttacked(playerDefencePayload, playerDefencePayload.effectedMonsterCardIds);
             }
-            playerController.AfterCardUse(_playerDefencePayload);
+            playerController.AfterCardUse(playerDefencePayload);
         }
         yield return new WaitForSeconds(0.2f);
 

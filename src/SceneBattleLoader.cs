@@ -73,11 +73,11 @@ public class SceneBattleLoader {
 		}
 
 		//是否已经含有 残忍 效果的卡牌
-		var containAtd = false;
+		var containAtrocity = false;
 		foreach(PlayerCard card in cardsInDeck) {
 			var cardProperties = card.Properties;
 			if(cardProperties.consume.atrocity > 0) {
-				containAtd = true;
+				containAtrocity = true;
 				break;
 			}
 		}
@@ -101,7 +101,7 @@ public class SceneBattleLoader {
 		foreach(int attributeId in attributeIds) {
 			attributes.Add(gameAssetsAccessor.Value.GetAttributeRewardProperties(attributeId));
 		}
-		player.InitWithCareer(selectedCareerId, careerState, equipments, attributes, containHidden, containAtd, gameAssetsAccessor, gamePropertiesAccessor);
+		player.InitWithCareer(selectedCareerId, careerState, equipments, attributes, containHidden, containAtrocity, gameAssetsAccessor, gamePropertiesAccessor);
 		return player;
 	}
 
