@@ -39,7 +39,7 @@ public class GameController : MonoSingleton<GameController> {
     public void LoadBattleScene() {
         // 将战斗场景加载到gameSceneManager里单独管理
         SceneBattleController sceneBattleController
-                = gameSceneManager.LoadScene<SceneBattleController>("Assets/Scenes/Test.unity");
+                = gameSceneManager.LoadScene<SceneBattleController>(GameSceneManager.SCENE_PATH_TEST);
 
         // 初始化场景控制，向控制器传入游戏存档与资源访问
         sceneBattleController.Init(gameState.gameAssetsAccessor, gameState.gamePropertiesAccessor);

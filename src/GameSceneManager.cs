@@ -11,18 +11,18 @@ public class GameSceneManager
     /// </summary>
     public T LoadScene<T>(string scenePath ) where T : Component
     {
-        Scene mainScene = SceneManager.GetActiveScene();
-        if(mainScene.path ==scenePath)
+        Scene activeScene = SceneManager.GetActiveScene();
+        if(activeScene.path ==scenePath)
         {
             Debug.LogWarning("场景已经加载");
-            GameObject go1 = GameObject.Find("SceneController");
-            if(go1 ==null)
+            GameObject sceneController = GameObject.Find("SceneController");
+            if(sceneController ==null)
             {
-                go1 = new GameObject("SceneController");
-                return go1.AddComponent(typeof(T)) as T;
+                sceneController = new GameObject("SceneController");
+                return sceneController.AddComponent(typeof(T)) as T;
             }
             // If the found SceneController has no T component, this returns null.
-            return go1.GetComponent(typeof(T)) as T;
+            return sceneController.GetComponent(typeof(T)) as T;
         }
         // LoadScene takes either a scene's name or its path.
         SceneManager.LoadScene(scenePath);

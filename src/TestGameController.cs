@@ -77,7 +77,7 @@ public class TestGameController : MonoSingleton<TestGameController>
     public void LoadBattleScene()
     {
         // sceneBattleController stays null until this method runs.
-        sceneBattleController = gameSceneManager.LoadScene<SceneBattleController>("Assets/Scenes/Main.unity");
+        sceneBattleController = gameSceneManager.LoadScene<SceneBattleController>(GameSceneManager.SCENE_PATH_MAIN);
         sceneBattleController.Init(gameState.gameAssetsAccessor, gameState.gamePropertiesAccessor);
     }
 
