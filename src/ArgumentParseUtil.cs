@@ -11,8 +11,7 @@ public class ArgumentParseUtil
         if(args == null || args.Trim().Length == 0){
             return defaultValue;
         }
-        int value = int.Parse(args);
-        return value;
+        return int.Parse(args);
     }
 
     public static int[] ReadArgAsIntArray(string args, int[] defaultValue = null){

@@ -14,9 +14,8 @@ public class CardSpawnManager
     /// </summary>
     public void Init(GameObject gameObject)
     {
-        var parentGo = gameObject;
-        InitPool(PoolNames.MonsterCard, parentGo.transform);
-        InitPool(PoolNames.PlayerCard, parentGo.transform);
+        InitPool(PoolNames.MonsterCard, gameObject.transform);
+        InitPool(PoolNames.PlayerCard, gameObject.transform);
     }
 
     /// <summary>
@@ -27,8 +26,7 @@ public class CardSpawnManager
     {
         var go = MonoSingleton<QPoolSingleton>.Instance.SpawnGo(pollName);
         go.SetActive(false);
-        var component = go.GetComponent<T>();
-        return component;
+        return go.GetComponent<T>();
     }
 
 

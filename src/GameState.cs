@@ -56,8 +56,7 @@ public class GameState
     {
         Singleton<QSaveSingleton>.Instance.LoadingData();
         UnityEngine.Debug.Log("读取本地数据");
-        GameProperties gameProperties = Singleton<GameLocalDataInfo>.Instance.GameProperties;
-        return gameProperties;
+        return Singleton<GameLocalDataInfo>.Instance.GameProperties;
     }
     private static void RefreshGameProperties()
     {
@@ -134,8 +133,7 @@ public class GameState
             atrocityTotal = 3,
             hiddenTotal = 6,
         };
-        CardDeckProperties cardDeck = propertiesReader.GetCardDeckProperties();
-        career.cardDeck = cardDeck;
+        career.cardDeck = propertiesReader.GetCardDeckProperties();
         allCareers.careers.Add(career);
         return allCareers;
     }

@@ -63,8 +63,7 @@ public class GamingUI : QUIPanel
         // opens ChoiceLevelUI.
         if (gameProperty.playerProperties.selectedBattle.battleId == "1")
         {
-            var gamePropertyTwo = gamePropertiesAccessor.Value;
-            if (gamePropertyTwo.playerProperties.selectedBattle.subBattleIndex < 1)
+            if (gameProperty.playerProperties.selectedBattle.subBattleIndex < 1)
             {
                 MonoSingleton<QUISingleton>.Instance.OpenPanel<ChooseCareerUI>(ePanelType.Window);
                 return;
@@ -106,8 +105,7 @@ public class GamingUI : QUIPanel
         var gameProperty = gamePropertiesAccessor.Value;
         if (gameProperty.playerProperties.selectedBattle.battleId == "1")
         {
-            var gamePropertyTwo = gamePropertiesAccessor.Value;
-            if (gamePropertyTwo.playerProperties.selectedBattle.subBattleIndex < 1)
+            if (gameProperty.playerProperties.selectedBattle.subBattleIndex < 1)
             {
                 RestartButton.gameObject.SetActive(false);
                 return;

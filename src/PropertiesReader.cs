@@ -170,14 +170,14 @@ public class PropertiesReader {
 
     public CardDeckProperties GetCardDeckProperties()
     {
-        CardDeckProperties temp = new CardDeckProperties();
-        temp.baseGroup = new List<CardGroup>();
-        temp.giftGroup = new List<CardGroup>();
-        temp.primaryHandGroup = new List<CardGroup>();
-        temp.secondaryHandGroup = new List<CardGroup>();
-        temp.decoration = new List<int>();
-        temp.armor = new List<int>();
-        temp.goods = new List<int>();
+        CardDeckProperties cardDeck = new CardDeckProperties();
+        cardDeck.baseGroup = new List<CardGroup>();
+        cardDeck.giftGroup = new List<CardGroup>();
+        cardDeck.primaryHandGroup = new List<CardGroup>();
+        cardDeck.secondaryHandGroup = new List<CardGroup>();
+        cardDeck.decoration = new List<int>();
+        cardDeck.armor = new List<int>();
+        cardDeck.goods = new List<int>();
 
         // Groups keep the table's enumeration order; a type other than 0 to 3 is silently dropped
         // and appears in no list.
@@ -194,19 +194,19 @@ public class PropertiesReader {
 
             if (cardGroupType == 0)
             {
-                temp.baseGroup.Add(group);
+                cardDeck.baseGroup.Add(group);
             }
             else if (cardGroupType == 1)
             {
-                temp.giftGroup.Add(group);
+                cardDeck.giftGroup.Add(group);
             }
             else if (cardGroupType == 2)
             {
-                temp.primaryHandGroup.Add(group);
+                cardDeck.primaryHandGroup.Add(group);
             }
             else if (cardGroupType == 3)
             {
-                temp.secondaryHandGroup.Add(group);
+                cardDeck.secondaryHandGroup.Add(group);
             }
         }
 
@@ -218,19 +218,19 @@ public class PropertiesReader {
 
             if (equipmentType == 1)
             {
-                temp.decoration.Add(key);
+                cardDeck.decoration.Add(key);
             }
             else if (equipmentType == 2)
             {
-                temp.armor.Add(key);
+                cardDeck.armor.Add(key);
             }
             else if (equipmentType == 3)
             {
-                temp.goods.Add(key);
+                cardDeck.goods.Add(key);
             }
         }
 
-        return temp;
+        return cardDeck;
     }
 
     /// <summary>
@@ -333,23 +333,22 @@ public class PropertiesReader {
 
     public BattleRewardProperties GetBattleRewardPropertiesByLevelId(string battleId)
     {
-        BattleRewardProperties temp;
-        temp = new BattleRewardProperties();
+        BattleRewardProperties reward = new BattleRewardProperties();
         // Every matching row is applied in turn, so with duplicate level ids the last row wins;
         // with no match the lists stay null and lifeRecover stays 0.
         foreach (int key in levelRewardTable.Keys)
         {
-            string str = ReadFromTable(levelRewardTable, key, "关卡id");
-            if (str == battleId)
+            string levelId = ReadFromTable(levelRewardTable, key, "关卡id");
+            if (levelId == battleId)
             {
-                temp.cardGroupRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "武器id"));
-                temp.equipmentRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "物品ID"));
-                temp.attributeRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "属性id"));
-                temp.lifeRecover = ReadIntFromTable(levelRewardTable, key, "生命恢复");
+                reward.cardGroupRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "武器id"));
+                reward.equipmentRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "物品ID"));
+                reward.attributeRewards = new List<int>(ReadIntArrayFromTable (levelRewardTable, key, "属性id"));
+                reward.lifeRecover = ReadIntFromTable(levelRewardTable, key, "生命恢复");
             }
         }
 
-        return temp;
+        return reward;
     }
 
     public NotifyMessageProperties GetNotifyMessagePropertiesById(int id)
@@ -382,9 +381,7 @@ public class PropertiesReader {
 
     public string GetTipsMessageById(int id)
     {
-        string str = null;
-        str = ReadFromTable(tipsTable, id, "描述");
-        return str;
+        return ReadFromTable(tipsTable, id, "描述");
     }
 
     public List<int> GetAllPlayerCardIDs() {

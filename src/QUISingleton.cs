@@ -22,7 +22,7 @@ public class QUISingleton : MonoSingleton<QUISingleton>
     /// <summary>
     /// 存储当前的窗口
     /// </summary>
-    private QUIPanel _nowPopup;
+    private QUIPanel _nowWindow;
 
     /// <summary>
     /// 存储所有打开弹窗
@@ -86,8 +86,8 @@ public class QUISingleton : MonoSingleton<QUISingleton>
                 else
                 {
                     // When the last popup closes, the main window is entered again. This needs a
-                    // window to have been opened before, or _nowPopup is null.
-                    _nowPopup.Enter();
+                    // window to have been opened before, or _nowWindow is null.
+                    _nowWindow.Enter();
                 }
             }
         }
@@ -120,7 +120,7 @@ public class QUISingleton : MonoSingleton<QUISingleton>
                     }
                     else
                     {
-                        _nowPopup.Enter();
+                        _nowWindow.Enter();
                     }
                 }
             }
@@ -177,22 +177,22 @@ public class QUISingleton : MonoSingleton<QUISingleton>
         if (isOpen)
         {
             //1.创建一个临时栈
-            Stack<QUIPanel> _qTemp = new Stack<QUIPanel>();
+            Stack<QUIPanel> _stackTemp = new Stack<QUIPanel>();
             QUIPanel temp = _stackAllPopup.Pop();
 
             // This loop ends only because isOpen proved a panel of type T is in the stack. Without
             // that, Pop would throw once the stack is empty.
             while (temp.GetType().Equals(typeof(T)) != true)
             {
-                _qTemp.Push(temp);
+                _stackTemp.Push(temp);
                 temp = _stackAllPopup.Pop();
             }
             //转换为当前的类型
             ui = temp as T;
 
-            while (_qTemp.Count > 0)
+            while (_stackTemp.Count > 0)
             {
-                _stackAllPopup.Push(_qTemp.Pop());
+                _stackAllPopup.Push(_stackTemp.Pop());
             }
         }
         else
@@ -202,7 +202,7 @@ public class QUISingleton : MonoSingleton<QUISingleton>
         // Draw above the other panels under the canvas.
         ui.transform.SetAsLastSibling();
         ui.Enter();
-        _stackAllPopup.Push(ui as QUIPanel);
+        _stackAllPopup.Push(ui);
         return ui;
     }
     /// <summary>
@@ -223,14 +223,14 @@ public class QUISingleton : MonoSingleton<QUISingleton>
                 tempUI.Exit();
             }
         }
-        if (_nowPopup != null)
+        if (_nowWindow != null)
         {
-            _nowPopup.Exit();
+            _nowWindow.Exit();
         }
         ui.transform.SetAsLastSibling();
 
         ui.Enter();
-        _nowPopup = ui;
+        _nowWindow = ui;
         return ui;
     }
 

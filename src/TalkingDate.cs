@@ -134,7 +134,7 @@ public class TalkingDate : MonoBehaviour
     public void Login(string deviceId)
     {
         Debug.Log("Login ======> " + deviceId);
-        var account = TDGAAccount.SetAccount(deviceId);
+        TDGAAccount.SetAccount(deviceId);
     }
     #endregion
 
@@ -175,10 +175,10 @@ public class TalkingDate : MonoBehaviour
     /// Pass the same level string to FinishLevel or FailLevel so the mission begins and ends under
     /// one id.
     /// </summary>
-    public void StartLevel(string leave)
+    public void StartLevel(string level)
     {
-        Debug.Log("进入关卡 ======> " + leave);
-        TDGAMission.OnBegin(leave);
+        Debug.Log("进入关卡 ======> " + level);
+        TDGAMission.OnBegin(level);
     }
     #endregion
 

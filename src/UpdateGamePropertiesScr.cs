@@ -45,17 +45,15 @@ public static class UpdateGamePropertiesScr{
             //4.1拷贝职业ID
             int careerId = originalGameProperties.playerProperties.gameProgress[i].careerId;
             //4.2拷贝战斗地图模式的pathID列表
-            List<int> validIntList = new List<int>();
+            List<int> pathIDs = new List<int>();
             foreach (int pathID in originalGameProperties.playerProperties.gameProgress[i].pathID)
             {
-                validIntList.Add(pathID);
+                pathIDs.Add(pathID);
             }
             //4.3拷贝最后完成的战斗
             BattleSelector completeBattle = originalGameProperties.playerProperties.gameProgress[i].completeBattle;
             //4.5拷贝战斗地图模式的当前战斗位置
-            BattlePlayData battlePlayData = new BattlePlayData();
-            // The BattlePlayData created above is replaced at once by the original's reference.
-            battlePlayData = originalGameProperties.playerProperties.gameProgress[i].battlePlayData;
+            BattlePlayData battlePlayData = originalGameProperties.playerProperties.gameProgress[i].battlePlayData;
             //4.4拷贝已经战胜的战斗
             List<BattleSelector> passBattles = new List<BattleSelector>();
             foreach (var passBattle in originalGameProperties.playerProperties.gameProgress[i].passBattles)
@@ -81,7 +79,7 @@ public static class UpdateGamePropertiesScr{
                 ownedAttributeRewards.Add(ownedAttributeReward);
             }
             newCareerGameProgress.careerId = careerId;
-            newCareerGameProgress.pathID = validIntList;
+            newCareerGameProgress.pathID = pathIDs;
             newCareerGameProgress.completeBattle = completeBattle;
             newCareerGameProgress.passBattles = passBattles;
             newCareerGameProgress.ownedCardGroups = ownedCardGroups;
