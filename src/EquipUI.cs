@@ -323,7 +323,7 @@ public class EquipUI : QUIPanel
     }
     void ShowPlayerMessageCards(Transform button)
     {
-        List<int> id = gameAssetsAccessor.Value.GetPlayerCardsByGroupId(careerId, GetPlayerMessageID(button));
+        List<int> cardIds = gameAssetsAccessor.Value.GetPlayerCardsByGroupId(careerId, GetPlayerMessageID(button));
         // cardIndex, SiblingParentIndexList and CardRotationList are reset together so that index
         // i in each refers to the same spawned card. The static lists are shared with
         // PlayerCardEquipShowUI through the index given to each card.
@@ -332,15 +332,15 @@ public class EquipUI : QUIPanel
         CardRotationList.Clear();
 
         UnityEngine.Debug.Log("this.GetPlayerMessageID(button)  :" + GetPlayerMessageID(button));
-        UnityEngine.Debug.Log("！！！！！！！cards     ：" + id.Count);
+        UnityEngine.Debug.Log("！！！！！！！cards     ：" + cardIds.Count);
         foreach (Transform item in PlayerCardsNumForTransform(button))
         {
 
             // PlayerCardsNumForTransform must be called before the first id lookup, because it
             // also activates the layout. The layout's child count has to equal the number of ids,
-            // or id[cardIndex] goes out of range. A null layout (unknown card count) throws when
+            // or cardIds[cardIndex] goes out of range. A null layout (unknown card count) throws when
             // the loop enumerates it.
-            PlayerCardProperties cardProperty = gameAssetsAccessor.Value.GetPlayerCardProperties(id[cardIndex])[0];
+            PlayerCardProperties cardProperty = gameAssetsAccessor.Value.GetPlayerCardProperties(cardIds[cardIndex])[0];
 
             GameObject card = MonoSingleton<QPoolSingleton>.Instance.SpawnGo("PlayerCardEquip");
             card.transform.parent = EquipmentCardParent.transform;

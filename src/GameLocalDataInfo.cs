@@ -41,16 +41,16 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
         // their progress, decks and state.
         GameProperties dataContainer = UpdateGamePropertiesScr.UpdateGameProperties(this.GameProperties);
         //玩家数据重置
-        for (int ad = 0; ad < dataContainer.playerProperties.gameProgress.Count; ad++)
+        for (int i = 0; i < dataContainer.playerProperties.gameProgress.Count; i++)
         {
             //对战斗数据获取
-            if (dataContainer.playerProperties.gameProgress[ad].careerId == careeid)
+            if (dataContainer.playerProperties.gameProgress[i].careerId == careeid)
             {
                 //重置战斗数据
                 CareerGameProgress _CareerGameProgress = new CareerGameProgress
                 {
                     careerId = careeid,                   
-                    pathID = dataContainer.playerProperties.gameProgress[ad].pathID,                           
+                    pathID = dataContainer.playerProperties.gameProgress[i].pathID,                           
                     //pathID 不变更
                     //重置玩家选中的战斗
 
@@ -58,9 +58,9 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
                         battleId = "1",
                         subBattleIndex = 0,
                     },
-                     passBattles = dataContainer.playerProperties.gameProgress[ad].passBattles,
-                    ownedCardGroups = dataContainer.playerProperties.gameProgress[ad].ownedCardGroups,
-                    ownedEquipments = dataContainer.playerProperties.gameProgress[ad].ownedEquipments,
+                     passBattles = dataContainer.playerProperties.gameProgress[i].passBattles,
+                    ownedCardGroups = dataContainer.playerProperties.gameProgress[i].ownedCardGroups,
+                    ownedEquipments = dataContainer.playerProperties.gameProgress[i].ownedEquipments,
                     //重置属性点
                     ownedAttributeRewards = new System.Collections.Generic.List<int>(),
                     //重置临时数据
@@ -73,7 +73,7 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
                 };
                 // pathID, passed battles, owned cards and equipment carry over. The chosen battle
                 // restarts at "1"/0, and attribute rewards and battle statistics are emptied.
-                dataContainer.playerProperties.gameProgress[ad] = _CareerGameProgress;
+                dataContainer.playerProperties.gameProgress[i] = _CareerGameProgress;
                 // The shared selected battle is reset only when the career has a progress entry.
                 dataContainer.playerProperties.selectedBattle = new BattleSelector
                     {
@@ -84,9 +84,9 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
             } 
         }
         //重置卡牌数据
-        for (int ad = 0; ad < dataContainer.playerProperties.decks.Count; ad++)
+        for (int i = 0; i < dataContainer.playerProperties.decks.Count; i++)
         {
-            if (dataContainer.playerProperties.decks[ad].careerId == careeid)
+            if (dataContainer.playerProperties.decks[i].careerId == careeid)
             {
                 CareerDeck _CareerDeck = new CareerDeck
                 {
@@ -99,15 +99,15 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
                     armor = 0,
                     goods = 0,
                 };
-                dataContainer.playerProperties.decks[ad] = _CareerDeck;
+                dataContainer.playerProperties.decks[i] = _CareerDeck;
             }
         }
 
         //重置角色数值状态
-        for (int bad = 0; bad < dataContainer.playerProperties.careerState.Count; bad++)
+        for (int i = 0; i < dataContainer.playerProperties.careerState.Count; i++)
         {
 
-            if (dataContainer.playerProperties.careerState[bad].careerId == careeid)
+            if (dataContainer.playerProperties.careerState[i].careerId == careeid)
             {
                 //生命数重置
                 CareerState _CareerState = new CareerState
@@ -117,7 +117,7 @@ public class GameLocalDataInfo : Singleton<GameLocalDataInfo>
                     reviveHasUsed = false,//复活数据
                 };
                 // Life returns to 20 and revive becomes available again.
-                dataContainer.playerProperties.careerState[bad] = _CareerState;
+                dataContainer.playerProperties.careerState[i] = _CareerState;
             }
         }
 

@@ -78,9 +78,9 @@ public struct GameProperties{
     {   //player 完成的关卡和第几关
         // Formats the selected battle, not a completed one. For example, battleId "1" with
         // subBattleIndex 0 gives "1-0".
-        string dds = string.Format("{0}-{1}", playerProperties.selectedBattle.battleId,playerProperties.selectedBattle.subBattleIndex);
-        Debug.Log("当前关卡数   ："+ dds);
-        return dds;
+        string battleLevel = string.Format("{0}-{1}", playerProperties.selectedBattle.battleId,playerProperties.selectedBattle.subBattleIndex);
+        Debug.Log("当前关卡数   ："+ battleLevel);
+        return battleLevel;
     }
 
 
@@ -240,15 +240,15 @@ public struct GameProperties{
     /// </summary>
     public int PlayerPassLevelNum(int pathID)
     {
-        int num = 0;
+        int passCount = 0;
         foreach (var item in GetCareerGameProgress(GetSelectedCareerId()).pathID)
         {
             if(pathID==item)
             {
-                num++;
+                passCount++;
             }
         }
-        return num;    
+        return passCount;    
     }
 
     public bool ThisIDIsInPathIDList(int pathId)

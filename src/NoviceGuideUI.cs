@@ -165,17 +165,17 @@ public class NoviceGuideUI : QUIPanel {
     {
         // Only the frame with the release compares positions; a release without a prior press uses
         // the last stored start point.
-        bool tt = false;
+        bool released = false;
 
         if (Input.GetMouseButtonDown(0))
             startFingerPos = Input.mousePosition;
         if (Input.GetMouseButtonUp(0))
         {
             endFingerPos = Input.mousePosition;
-            tt = true;
+            released = true;
         }
 
-        if(tt)
+        if(released)
         {
             if ((endFingerPos.x - startFingerPos.x) > 0f)
                 Right();

@@ -68,9 +68,9 @@ public class PropertiesRewardsUI : QUIPanel
         {
             // Draws without replacement, so the three offered ids are distinct entries of the
             // pool; the pool must hold at least three ids or indexing fails.
-            int id = Random.Range(0, GetPPRewardID.Count);
-            newRewardsID.Add( GetPPRewardID[id]);
-            GetPPRewardID.RemoveAt(id);
+            int index = Random.Range(0, GetPPRewardID.Count);
+            newRewardsID.Add( GetPPRewardID[index]);
+            GetPPRewardID.RemoveAt(index);
         }
         // The drawn-from pool is discarded and replaced by the three picks, so index i of
         // GetPPRewardID now matches reward button i.

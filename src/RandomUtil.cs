@@ -19,11 +19,11 @@ public class RandomUtil {
         while (results.Count < count)
         {
             int index = Random.Range(0, source.Count);
-            T card = source[index];
+            T item = source[index];
             if (!indexes.Contains(index))
             {
 				indexes.Add(index);
-				results.Add(card);
+				results.Add(item);
             }
         }
         return results;

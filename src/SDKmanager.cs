@@ -14,14 +14,14 @@ public class SDKmanager : MonoSingleton<SDKmanager>
     }
 
     //通关数据埋点
-    public void StartLevel(string leave)
+    public void StartLevel(string level)
     {
-        talkingDate.StartLevel(leave);
+        talkingDate.StartLevel(level);
     }
 
-    public void FinishLevel(string leave)
+    public void FinishLevel(string level)
     {
-        talkingDate.FinishLevel(leave);
+        talkingDate.FinishLevel(level);
     }
 
     public void FailLevel(string level, string cause)
@@ -34,32 +34,32 @@ public class SDKmanager : MonoSingleton<SDKmanager>
     {
         // Parameter order is careerId, cardUse, killNum, attackValue. All counts are ints, so a
         // swapped argument at a call site still compiles and lands in the wrong field.
-        TalkingDate.UserData4SDK temp = new TalkingDate.UserData4SDK();
-        temp.careerId = careerId;
-        temp.totalAttackValue = attackValue;
-        temp.totalKilledNum = killNum;
-        temp.totalUseCardNum = cardUse;
-        talkingDate.SaveUserData(temp);
+        TalkingDate.UserData4SDK userData = new TalkingDate.UserData4SDK();
+        userData.careerId = careerId;
+        userData.totalAttackValue = attackValue;
+        userData.totalKilledNum = killNum;
+        userData.totalUseCardNum = cardUse;
+        talkingDate.SaveUserData(userData);
     }
 
     //埋玩家的各物品佩戴选择次数
-    public void RecordEquipUse(CareerDeck temp)
+    public void RecordEquipUse(CareerDeck careerDeck)
     {
         // Each equipped slot is sent as its own EquipUse event, with the item id as data rather
         // than a description. An id of 0 or below counts as an empty slot and is skipped. A deck
         // with gift 3 and armor 7 therefore sends two events, "3" and "7".
-        if (temp.giftGroup > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.giftGroup.ToString());
-        if (temp.primaryHandGroup > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.primaryHandGroup.ToString());
-        if (temp.secondaryHandGroup > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.secondaryHandGroup.ToString());
-        if (temp.decoration > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.decoration.ToString());
-        if (temp.armor > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.armor.ToString());
-        if (temp.goods > 0)
-            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, temp.goods.ToString());
+        if (careerDeck.giftGroup > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.giftGroup.ToString());
+        if (careerDeck.primaryHandGroup > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.primaryHandGroup.ToString());
+        if (careerDeck.secondaryHandGroup > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.secondaryHandGroup.ToString());
+        if (careerDeck.decoration > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.decoration.ToString());
+        if (careerDeck.armor > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.armor.ToString());
+        if (careerDeck.goods > 0)
+            MonoSingleton<SDKmanager>.Instance.RecordCountEvent(TalkingDate.EventType.EquipUse, careerDeck.goods.ToString());
     }
 
     /// <summary>
