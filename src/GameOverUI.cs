@@ -90,13 +90,13 @@ public class GameOverUI : QUIPanel
     void GetBattlePlayData()
     {
         var gameProperty = gamePropertiesAccessor.Value;
-        foreach (var iter in gameProperty.playerProperties.gameProgress)
+        foreach (var progress in gameProperty.playerProperties.gameProgress)
         {          
-            if (careeid == iter.careerId)
+            if (careeid == progress.careerId)
             {
-                EnemyNum = iter.battlePlayData.monsterDefeatCount.ToString();
-                AttackNum = iter.battlePlayData.damageInflictTotal.ToString();
-                CardNum = iter.battlePlayData.cardUsedCount.ToString();
+                EnemyNum = progress.battlePlayData.monsterDefeatCount.ToString();
+                AttackNum = progress.battlePlayData.damageInflictTotal.ToString();
+                CardNum = progress.battlePlayData.cardUsedCount.ToString();
                 Debug.Log("++++++EnemyNum  :" + EnemyNum);
                 Debug.Log("++++++AttackNum  :" + AttackNum);
                 Debug.Log("++++++CardNum  :" + CardNum);
